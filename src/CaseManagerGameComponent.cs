@@ -346,6 +346,7 @@ namespace Bureau
             d.objectId = id;
             d.baseImageName = name;
             d.currentFrame = 0;
+            d.endFrame = 0;
             d._textureName = textureName;
             d.position = p;
             d.depth = depth;
@@ -471,7 +472,6 @@ namespace Bureau
                     displayList.Add(d);
                     e = new evidenceData();
                     d.isDisplayed = false;
-                    displayList.Add(d);
                     e.isKyler = true;
                     e.orderId = groupId;
                     e.isUnlocked = false;
@@ -493,7 +493,6 @@ namespace Bureau
                     displayList.Add(d);
                     e = new evidenceData();
                     d.isDisplayed = false;
-                    displayList.Add(d);
                     e.isKyler = true;
                     e.orderId = groupId;
                     e.isUnlocked = false;
@@ -511,7 +510,6 @@ namespace Bureau
                     displayList.Add(d);
                     e = new evidenceData();
                     d.isDisplayed = false;
-                    displayList.Add(d);
                     e.isKyler = true;
                     e.orderId = groupId;
                     e.isUnlocked = false;
@@ -529,7 +527,6 @@ namespace Bureau
                     displayList.Add(d);
                     e = new evidenceData();
                     d.isDisplayed = false;
-                    displayList.Add(d);
                     e.isKyler = true;
                     e.orderId = groupId;
                     e.isUnlocked = false;
@@ -545,7 +542,6 @@ namespace Bureau
                         displayList.Add(d);
                         e = new evidenceData();
                         d.isDisplayed = false;
-                        displayList.Add(d);
                         e.isKyler = true;
                         e.orderId = groupId;
                         e.isUnlocked = false;
@@ -1077,8 +1073,6 @@ namespace Bureau
                         cpuString = " using " + (Math.Round((double)(cpuOffest * 100), 2)).ToString() + "% CPU (Weak)";
                 }
 
-                // getTimeComplete also adds the duration to the save clock, and it runs once for
-                // each results page shown.
                 string tempString = "Job:" + mySearchResults.jobNumber + " took " + getTimeComplete() + cpuString;
 
                 DisplayText dt = new DisplayText();
@@ -1611,7 +1605,7 @@ namespace Bureau
                         progressC = 0;
                         evidenceButton.isDisplayed = true;
                         trainingPhase = 3;
-                        progressA = 0;
+                        progressB = 0;
                     }
                     break;
                 case 3:
@@ -2502,12 +2496,10 @@ namespace Bureau
         }
 
         /// <summary>
-        /// Adds lastMinutes to the save clock on every call, then formats it. Unlike getTime, it
-        /// always uses the plural "hours".
+        /// Formats lastMinutes. Unlike getTime, it always uses the plural "hours".
         /// </summary>
         string getTimeComplete()
         {
-            saveData.addTime(lastMinutes);
             int hourCount = (int)lastMinutes / 60;
             int addedMinutes = (int)lastMinutes - (hourCount * 60);
             if (hourCount == 0)
@@ -2884,7 +2876,7 @@ namespace Bureau
                                 rotationProgress += 0.001f;
                             else if (myGamePad.rightTrigger < 0.55)
                                 rotationProgress += 0.0025f;
-                            else if (myGamePad.rightTrigger < 0.25)
+                            else if (myGamePad.rightTrigger < 0.85)
                                 rotationProgress += 0.005f;
                             else
                                 rotationProgress += 0.01f;
@@ -2924,6 +2916,7 @@ namespace Bureau
                             processText.updateText("Complete");
                             transitionType = transitionTypeEnum.scanFinished;
                             pendingPlayVideoId = 247;
+                            saveData.addTime(lastMinutes);
                             addNextScanResults();
                         }
 

@@ -26,7 +26,7 @@ namespace Bureau
         public string mySFXFadeOut;
         public string myMusicFadeOut;
         public string myVoiceFadeOut;
-        public VideoData myVideoData;
+        public Data.RefDumpClass.VideoData myVideoData;
         public DisplayVoice myDisplayVoice;
 
         public int scenceNum = -1;
@@ -92,8 +92,18 @@ namespace Bureau
         public Color myColor = Color.White;
         public float scale = 1;
         public float rotation = 0;
+        public SpriteEffects spriteEffect = SpriteEffects.None;
 
         public int objectId;
+        /// <summary>
+        /// The scan screen turns and scales only the Animate sprites of a bubble.
+        /// </summary>
+        public enum ObjectTypeEnum { Static, Animate }
+        public ObjectTypeEnum objectType = ObjectTypeEnum.Static;
+        /// <summary>
+        /// Row number of an interview-select bar.
+        /// </summary>
+        public int examId;
         public string baseImageName;
         /// <summary>
         /// When currentFrame equals endFrame, updateAnimationCounters stops stepping it. The -1

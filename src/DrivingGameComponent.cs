@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 namespace Bureau
@@ -247,6 +246,7 @@ namespace Bureau
             newDisplayData.objectId = id;
             newDisplayData.baseImageName = name;
             newDisplayData.currentFrame = 0;
+            newDisplayData.endFrame = 0;
             newDisplayData._textureName = textureName;
             newDisplayData.position = p;
             newDisplayData.depth = depth;

@@ -103,23 +103,17 @@ namespace Bureau
             graphics.PreferredBackBufferWidth = 1280;
             graphics.PreferredBackBufferHeight = 720;
 
-            // Each of these game components is added twice, once through a kept field and once as
-            // an anonymous instance. Only the kept instance gets the shared wiring below.
             Navgc = new GameComponentNavigate(this);
             Components.Add(Navgc);
             Components.Add(new GamerServicesComponent(this));
             DriveGC = new DrivingGameComponent(this);
             Components.Add(DriveGC);
-            Components.Add(new DrivingGameComponent(this));
             caseManagergc = new CaseManagerGameComponent(this);
             Components.Add(caseManagergc);
-            Components.Add(new CaseManagerGameComponent(this));
             interviewSGC = new interviewSelectGC(this);
             Components.Add(interviewSGC);
-            Components.Add(new interviewSelectGC(this));
             startMenuGC = new StartMenuGC(this);
             Components.Add(startMenuGC);
-            Components.Add(new StartMenuGC(this));
 
             myCoreDisplayElements.spriteRDM = spriteRDM;
             myStoryControl.myCoreDisplayElements = myCoreDisplayElements;
@@ -140,6 +134,7 @@ namespace Bureau
             startMenuGC.myVideoPlayer = videoPlayer;
             vEngine.addData();
             myStoryControl.playSimpleSFX = playSimpleSFX;
+            myStoryControl.mazeData.playSimpleSFX = playSimpleSFX;
             myStoryControl.playVoiceList = playVoiceList;
             myStoryControl.saveData.playSimpleSFX = playSimpleSFX;
             myStoryControl.interviewSGC = interviewSGC;
@@ -242,6 +237,12 @@ namespace Bureau
             newTextureData.textureLoaded = true;
             myCurrentTextures.Add(newTextureData);
 
+            newTextureData = new TextureData();
+            newTextureData.texture = Content.Load<Texture2D>("Images/ToDoApp");
+            newTextureData.textureName = "ToDoApp";
+            newTextureData.textureLoaded = true;
+            myCurrentTextures.Add(newTextureData);
+
 
 
             // Every sheet's rectangles are put into one flat table before they are split into
@@ -255,6 +256,7 @@ namespace Bureau
             loadRectangleXML("caseMangagerAnimated");
             loadRectangleXML("pScanXbox");
             loadRectangleXML("hotelBarrel");
+            loadRectangleXML("ToDoApp");
             addNewSpriteSplitter(spriteSourceRectanglesOld);
             spriteRDM.addSpriteData("xboxUI", newSpriteRectableLookup);
             spriteRDM.addSpriteData("shootingRange", newSpriteRectableLookup);
@@ -264,6 +266,7 @@ namespace Bureau
             spriteRDM.addSpriteData("caseMangagerAnimated", newSpriteRectableLookup);
             spriteRDM.addSpriteData("pScanXbox", newSpriteRectableLookup);
             spriteRDM.addSpriteData("hotelBarrel", newSpriteRectableLookup);
+            spriteRDM.addSpriteData("ToDoApp", newSpriteRectableLookup);
 
 
             myCoreDisplayElements.myCurrentTextures = myCurrentTextures;
@@ -736,7 +739,7 @@ namespace Bureau
                         {
                             Guide.BeginShowMessageBox(myStoryControl.myPlayer,
                             "(Game Paused)", "(Warning - Exit Game will not save data since last autosave.)",
-                            new[] { "Resume Game", "Exit Game" },
+                            new[] { "Resume Game", "Exit Game", "Options" },
                             0,
                             MessageBoxIcon.None,
                             updateError, null);
@@ -943,6 +946,11 @@ namespace Bureau
                     if (myStoryControl.saveDataMaster.saveList.Count() != 0) startMenuGC.hasResumeGame = true;
                     currentError = 0;
                     startMenuGC.restartMenuFromPause();
+                }
+                else if (buttonpressed == 2)
+                {
+                    //options, whose Resume buttons unpause the game
+                    currentError = 15;
                 }
             }
             else if (currentError == 15)//Options

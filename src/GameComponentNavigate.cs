@@ -200,6 +200,7 @@ namespace Bureau
             d.objectId = id;
             d.baseImageName = name;
             d.currentFrame = 0;
+            d.endFrame = 0;
             d._textureName = textureName;
             d.position = p;
             d.depth = depth;
@@ -238,6 +239,9 @@ namespace Bureau
             cursorData = new DisplayData();
             cursorData.baseImageName = "Pointer";
             cursorData.currentFrame = 0;
+            cursorData.endFrame = 0;
+            currentDisplayType = NavData.displayIconTypeEnum.none;
+            currentFrame = -1;
             cursorData._textureName = "xboxUI";
             cursorData.position = new Vector2(640, 360);
             cursorData.depth = 0.6f;
@@ -247,6 +251,7 @@ namespace Bureau
             particlesBG = new DisplayData();
             particlesBG.baseImageName = "Particles";
             particlesBG.currentFrame = 0;
+            particlesBG.endFrame = 0;
             particlesBG._textureName = "xboxUI";
             particlesBG.position = new Vector2(640, 0);
             particlesBG.depth = 0.59f;
@@ -256,6 +261,7 @@ namespace Bureau
             particlesFG = new DisplayData();
             particlesFG.baseImageName = "Particles";
             particlesFG.currentFrame = 0;
+            particlesFG.endFrame = 0;
             particlesFG._textureName = "xboxUI";
             particlesFG.position = new Vector2(540, 0);
             particlesFG.scale = 2;
@@ -1307,7 +1313,7 @@ namespace Bureau
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     bulletHitsB++;
-                    if (bulletHits > 3)
+                    if (bulletHitsB > 3)
                     {
                         progressB = 0;
                         shootingType = shootingTypesEnum.score;
@@ -1317,7 +1323,7 @@ namespace Bureau
                 else if (target.position.X >= baseBHead.X - 30 && target.position.X <= baseBHead.X + 30 && target.position.Y >= baseBHead.Y - 22.5f && target.position.Y <= baseBHead.Y + 22.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
-                    if (headShots == 0)
+                    if (headShotsB == 0)
                         playVoiceList.Add("PT2");
                     headShotsB++;
                 }

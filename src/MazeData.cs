@@ -128,8 +128,8 @@ namespace Bureau
         public void initializeMotelNightA()
         {
             isHannah = false;
-            isCornFieldNight = true;
-            isMotelNight = false;
+            isCornFieldNight = false;
+            isMotelNight = true;
             addVideoMazeDataA();
 
             currentMazeData = getMazeDataStatic(201);
@@ -337,6 +337,9 @@ namespace Bureau
                             else if (currentMazeData.moveForward == "CarsonWalkA") tempVideoName = currentMazeData.moveForward;
                             else if (currentMazeData.moveForward == "CarsonMoveB") tempVideoName = currentMazeData.moveForward;
                             else if (currentMazeData.moveForward == "TruckCrash") tempVideoName = currentMazeData.moveForward;
+                            // These are the last videos of the four mazes. The maze ends with the
+                            // move, so the caller goes on once the video has played.
+                            if (tempVideoName == "MazeExit" | tempVideoName == "HannahUpTreeRescue" | tempVideoName == "CornDToTackle" | tempVideoName == "TruckCrash") isActive = false;
 
                             pendingVideo = getVideoId(tempVideoName);
                             checkForSoundAdd(currentMazeData.forwardId);

@@ -82,7 +82,7 @@ namespace Bureau
                 case 7: time = "Sunday-"; break;
                 default: time = "MysteryDay - "; break;
             }
-            if (hour == 24)
+            if (hour == 0)
                 return time + "12:" + minute.ToString("00") + "AM";
             else
             {

@@ -107,6 +107,7 @@ namespace Bureau
             tempData.objectId = id;
             tempData.baseImageName = name;
             tempData.currentFrame = 0;
+            tempData.endFrame = 0;
             tempData._textureName = textureName;
             tempData.position = p;
             tempData.depth = depth;

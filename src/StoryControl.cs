@@ -12,7 +12,8 @@ namespace Bureau
     /// <summary>
     /// Runs the story as a per-frame state machine. It keeps the current chapter and scene, the
     /// on-screen dialogue and up to five answer choices. It hands off to the driving, navigation,
-    /// case-manager and interview components and takes control back when their isActive flag drops.
+    /// case-manager, interview, to-do and maze components and takes control back when their
+    /// isActive flag drops.
     /// Sound, voice and video requests are queued in public fields for the caller to play.
     /// </summary>
     public class StoryControl
@@ -123,6 +124,7 @@ namespace Bureau
 
         int sceneId = -1;
         int videoControlReturnId = -1;
+        int videoControlQuestionId = -1;
         private bool doItOnce = false;
 
         private interviewDataCollection interviewData = new interviewDataCollection();
@@ -219,14 +221,12 @@ namespace Bureau
                             currentChapter = myFileIO.loadData("SleepKendallHome");
 
                             currentSelection = 1;
-                            loadNextStory(1);
                         }
                         else
                         {
                             currentChapter = myFileIO.loadData("SleepKendallOffice");
 
                             currentSelection = 1;
-                            loadNextStory(1);
                         }
                     }
                     else
@@ -413,6 +413,9 @@ namespace Bureau
                         if (saveData.checkForVariable("KylerCMError"))
                         {
                             currentChapter = myFileIO.loadData("KylerGotoHollyCall");
+
+                            currentSelection = 1;
+                            loadNextStory(1);
                         }
                         else if (saveData.currentLocation == "Kendall")
                         {
@@ -702,6 +705,7 @@ namespace Bureau
                         currentSelection = 46;
 
                     loadNextStory(currentSelection);   
+                    currentSelection = 1;
                 }
                 else if (currentStory.chapter == "WrapUp")
                 {
@@ -761,6 +765,18 @@ namespace Bureau
 
                 currentStory.chapter = "hotelBarrel";
                 myNavDataControl.startNavScene("hotelBarrel");
+                pendingPlayVideoId = -1;
+            }
+            else if (chapterName == "MazeHannah" || chapterName == "MazeCarson" || chapterName == "CornFieldNight" || chapterName == "MotelNightA")
+            {
+                canPause = false;
+
+                currentStory.chapter = chapterName;
+                if (chapterName == "MazeHannah") mazeData.initializeHannah();
+                else if (chapterName == "MazeCarson") mazeData.initializeCarson();
+                else if (chapterName == "CornFieldNight") mazeData.initializeCornFieldNight();
+                else mazeData.initializeMotelNightA();
+                mazeData.isActive = true;
                 pendingPlayVideoId = -1;
             }
             else if (chapterName == "drivingLoop" && !DriveGC.isActive)
@@ -1220,6 +1236,8 @@ namespace Bureau
                                        0, Vector2.Zero, 1.0f, SpriteEffects.None,
                                        0.994f);
             }
+
+            myToDoApp.draw(spriteBatch, saveData);
         }
 
         /// <summary>
@@ -1291,6 +1309,7 @@ namespace Bureau
                 // video ends. The first such question wins.
                 if (singleQuestion.startFrame == singleQuestion.endFrame)
                 {
+                    videoControlQuestionId = singleQuestion.id;
                     return singleQuestion.sceneId;
                 }
             }
@@ -1309,6 +1328,7 @@ namespace Bureau
                 {
                     if (singleQuestion.triggerType == type && time >= singleQuestion.startTime && time <= singleQuestion.endTime)
                     {
+                        videoControlQuestionId = singleQuestion.id;
                         return singleQuestion.sceneId;
                     }
                 }
@@ -2137,6 +2157,19 @@ namespace Bureau
                         loadNewChapter("ForkLiftRunIn", 21);
                 }
             }
+            else if (currentStory.chapter == "MazeHannah" || currentStory.chapter == "MazeCarson" || currentStory.chapter == "CornFieldNight" || currentStory.chapter == "MotelNightA")
+            {
+                // The maze turns itself off on the move that plays its last video, so the story
+                // goes on once that video has stopped.
+                if (mazeData.isActive)
+                    pendingPlayVideoId = mazeData.mazeControl(myGamePad, currentVideoStatus);
+                else if (currentVideoStatus == VideoData.VideoControl.VideoStatus.Stopped)
+                {
+                    if (currentStory.chapter == "CornFieldNight") loadNewChapter("DorothyStealKey", 3);
+                    else if (currentStory.chapter == "MotelNightA") loadNewChapter("ZangConfrontation", 3);
+                    else loadNewChapter("InterviewJoe", 3);
+                }
+            }
             else if (currentStory.chapter == "caseManager")
             {
                 // The case manager restarts itself whenever neither it nor the interview screen is
@@ -2387,9 +2420,9 @@ namespace Bureau
 
                         if (videoControlReturnId != -1)
                         {
-                            // The current selection, not choice 1, picks which variables a
-                            // video-controlled jump adds.
-                            addDialogueVariables(currentSelection);
+                            // The choice that matched picks which variables a video-controlled
+                            // jump adds.
+                            addDialogueVariables(videoControlQuestionId);
 
                             myGamePad.turnOffVibrate();
                             loadNextStory(videoControlReturnId);
@@ -2427,6 +2460,25 @@ namespace Bureau
                         {
                             addDialogueVariables(1);
                             loadNextStory(getNextStoryId(1));
+                        }
+                        break;
+                    case "BasicContinueToPDA":
+                    case "BasicContinueToPDAHome":
+                        // The scene opens the to-do app with the tasks the flags unlock. When the
+                        // app turns itself off, its result picks the next chapter.
+                        if (!startPDA)
+                        {
+                            canPause = false;
+                            startPDA = true;
+                            myToDoApp.updateTaskList(saveData);
+                            myToDoApp.turnOn();
+                        }
+                        myToDoApp.update(myGamePad, gameTime, saveData);
+                        if (!myToDoApp.isActive)
+                        {
+                            startPDA = false;
+                            foreach (string v in myToDoApp.addVariables) saveData.addVariables(v);
+                            loadNewChapter(myToDoApp.loadChapter, myToDoApp.sceneId);
                         }
                         break;
                 }

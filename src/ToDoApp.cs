@@ -20,7 +20,7 @@ namespace Bureau
     {
         public CoreDisplayElements myCoreDisplayElements = new CoreDisplayElements();
 
-        private bool isActive = false;
+        public bool isActive = false;
 
         public string loadChapter ="";
         public int sceneId = -1;
@@ -635,7 +635,7 @@ namespace Bureau
             workingTaskData.isBoth = false;
             workingTaskData.unlockVariable = "CityHallVisitB";
             workingTaskData.resultingVariable = "CityHallVistedB";
-            workingTaskData.chapterLoad = "CityHallCarsonA";
+            workingTaskData.chapterLoad = "CityHallCarsonB";
             workingTaskData.CarsonVariables.Add("CityHallCarsonB");
             workingTaskData.HannahVariables.Add("CityHallHannah");
             rawTaskDataList.Add(workingTaskData);
@@ -650,7 +650,7 @@ namespace Bureau
             workingTaskData.isBoth = false;
             workingTaskData.unlockVariable = "CityHallVisitC";
             workingTaskData.resultingVariable = "CityHallVistedC";
-            workingTaskData.chapterLoad = "CityHallCarsonA";
+            workingTaskData.chapterLoad = "CityHallCarsonC";
             workingTaskData.CarsonVariables.Add("CityHallCarsonC");
             workingTaskData.HannahVariables.Add("CityHallHannah");
             rawTaskDataList.Add(workingTaskData);
@@ -745,10 +745,8 @@ namespace Bureau
             workingTaskData.isBoth = false;
             workingTaskData.unlockVariable = "DorothyCrossExamineA";
             workingTaskData.resultingVariable = "DorothyCrossExaminedA";
-            // Both entries are added to HannahVariables and CarsonVariables stays empty, so a
-            // Carson assignment adds only the resulting variable.
             workingTaskData.HannahVariables.Add("HannahVisitDorothy");
-            workingTaskData.HannahVariables.Add("CarsonVisitDorothy");
+            workingTaskData.CarsonVariables.Add("CarsonVisitDorothy");
             workingTaskData.chapterLoad = "DorothyCrossExamine";
             rawTaskDataList.Add(workingTaskData);
             x++;
@@ -975,8 +973,8 @@ namespace Bureau
 
         /// <summary>
         /// Called only when a scroll animation ends. A selection of 4 means the list moved up, and
-        /// anything else means it moved down. The offset changes by one, the frame that left is
-        /// hidden, and the selection slot stays the same.
+        /// anything else means it moved down. The offset changes by one, the frames outside the
+        /// four slots are hidden, and the selection slot stays the same.
         /// </summary>
         private void  updateDisplayArrowLogic()
         {
@@ -988,17 +986,19 @@ namespace Bureau
             //move it from current selection - either up or down and turn off exiting frame
             if(currentSelection==4)
             {
-                // Before the increment, position startFrameOffset is the frame that just moved
+                // Before the increment, positions startFrameOffset and startFrameOffset + 1 lie
                 // above the top slot.
                 getFrameData(startFrameOffset).isOn = false;
+                getFrameData(startFrameOffset + 1).isOn = false;
                 startFrameOffset++;
                 getFrameData(startFrameOffset+currentSelection).isSelected = true;
             }
             else
             {
-                // Before the decrement, position startFrameOffset + 4 is the frame pushed below
-                // the bottom slot.
+                // Before the decrement, positions startFrameOffset + 4 and startFrameOffset + 5
+                // lie below the bottom slot.
                 getFrameData(startFrameOffset+4).isOn = false;
+                getFrameData(startFrameOffset + 5).isOn = false;
                 startFrameOffset--;
                 getFrameData(startFrameOffset + currentSelection).isSelected = true;
             }

@@ -105,6 +105,7 @@ namespace Bureau
 
 			tempDisplayData.baseImageName = name;
 			tempDisplayData.currentFrame = 0;
+			tempDisplayData.endFrame = 0;
 			tempDisplayData._textureName = textureName;
 
 			tempDisplayData.position = p;
@@ -374,7 +375,7 @@ namespace Bureau
 					tempData.examId = i;
 					displayList.Add(tempData);
 				}
-
+				else
 				if (tempI.isComplete)
 				{
 					tempData = addDisplayStaticObject("BoxComplete", new Vector2(170, yText + 5), .66f, 1f, tempI.id, "xboxUI");
@@ -447,7 +448,7 @@ namespace Bureau
 			// Persist the default right away, so the save reflects it even if the player leaves
 			// without moving.
 			if (defaultSelectTracker != -1)
-				saveSelectedById(defaultSelectTracker);
+				saveSelectedId();
 
 			// Nothing is selectable, so the cursor lands on the last locked rapport topic;
 			// pressing A on it opens the popup.

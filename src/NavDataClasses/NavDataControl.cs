@@ -1166,6 +1166,7 @@ namespace Bureau.NavDataClasses
             _nd.sceneDisplayId = 231;
             currentData.Add(_nd);
 
+            _nd = new NavData();
             _nd.sceneId = 1;
             _nd.sceneType = NavData.sceneTypeEnum.Navigate;
             _nd.sceneDisplayId = 231;
