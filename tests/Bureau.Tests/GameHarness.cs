@@ -8,7 +8,7 @@ using Microsoft.Xna.Framework.Input;
 namespace Bureau.Tests
 {
     /// <summary>
-    /// A real Game1 in a window (run the tests under Xvfb), stepped frame by frame through the platform's own
+    /// A real Game1 in a window (run the tests under Xvfb, with ALSOFT_DRIVERS=null where there is no sound card), stepped frame by frame through the platform's own
     /// loop step, with keys typed into SDL's event queue as a player types them on the keyboard pad.
     /// </summary>
     public sealed class GameHarness : IDisposable
@@ -22,7 +22,6 @@ namespace Bureau.Tests
         {
             SaveDir = Path.Combine(Path.GetTempPath(), "bureau-test-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("BUREAU_SAVE_DIR", SaveDir);
-            Environment.SetEnvironmentVariable("ALSOFT_DRIVERS", "null");
             Game = new Game1();
             platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
             platformStep = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
