@@ -3,7 +3,6 @@
 // "trial" and no purchase or sign-in ever completes here. Only a test's own call sets Guide.IsTrialMode to false.
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 using System.Threading;
 using Bureau.Stubs;
 using Microsoft.Xna.Framework.Input;
@@ -56,28 +55,8 @@ namespace Microsoft.Xna.Framework.GamerServices
             openBox = box;
             Thread thread = new Thread(() =>
             {
-                List<IntPtr> strings = new List<IntPtr>();
-                SdlNative.MessageBoxButtonData[] data = new SdlNative.MessageBoxButtonData[names.Count];
-                for (int i = 0; i < names.Count; i++)
-                {
-                    strings.Add(Marshal.StringToCoTaskMemUTF8(names[i]));
-                    data[i].buttonid = i;
-                    data[i].text = strings[i];
-                    data[i].flags = (uint)(i == focusButton ? 1 : 0); // Enter picks the focus button
-                }
-                GCHandle pinned = GCHandle.Alloc(data, GCHandleType.Pinned);
-                SdlNative.MessageBoxData boxData = new SdlNative.MessageBoxData();
-                boxData.flags = 0x80; // buttons left to right
-                boxData.title = Marshal.StringToCoTaskMemUTF8(title);
-                boxData.message = Marshal.StringToCoTaskMemUTF8(text);
-                boxData.numbuttons = names.Count;
-                boxData.buttons = pinned.AddrOfPinnedObject();
-                int chosen;
-                if (SdlNative.SDL_ShowMessageBox(ref boxData, out chosen) == 0 && chosen >= 0) box.value = chosen;
-                pinned.Free();
-                Marshal.FreeCoTaskMem(boxData.title);
-                Marshal.FreeCoTaskMem(boxData.message);
-                foreach (IntPtr s in strings) Marshal.FreeCoTaskMem(s);
+                int chosen = SdlNative.ShowMessageBox(title, text, names, focusButton);
+                if (chosen >= 0) box.value = chosen;
                 box.Complete();
             });
             thread.IsBackground = true;

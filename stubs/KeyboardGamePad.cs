@@ -18,7 +18,7 @@ namespace Bureau.Stubs
         {
             int deviceIndex = SdlNative.SDL_JoystickAttachVirtual(SdlNative.JoystickTypeGameController, 6, 15, 0);
             joystick = SdlNative.SDL_JoystickOpen(deviceIndex);
-            Update(null);
+            Update(null); // the triggers rest at the axis minimum from the start
         }
 
         public override void Update(GameTime gameTime)

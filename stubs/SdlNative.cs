@@ -1,6 +1,7 @@
 // Stand-in helper: the few SDL2 calls the stand-ins make (message box for the Guide, virtual joystick for the
 // game pad), in the SDL2 library that MonoGame DesktopGL already loads (libSDL2-2.0.so.0 on Linux).
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Bureau.Stubs
@@ -12,7 +13,7 @@ namespace Bureau.Stubs
         public const int JoystickTypeGameController = 1;
 
         [StructLayout(LayoutKind.Sequential)]
-        public struct MessageBoxButtonData
+        struct MessageBoxButtonData
         {
             public uint flags;
             public int buttonid;
@@ -20,7 +21,7 @@ namespace Bureau.Stubs
         }
 
         [StructLayout(LayoutKind.Sequential)]
-        public struct MessageBoxData
+        struct MessageBoxData
         {
             public uint flags;
             public IntPtr window;
@@ -31,8 +32,34 @@ namespace Bureau.Stubs
             public IntPtr colorScheme;
         }
 
+        // Shows a box (blocking this thread) and gives the index of the button picked, or -1.
+        public static int ShowMessageBox(string title, string text, List<string> buttons, int focusButton)
+        {
+            MessageBoxButtonData[] buttonData = new MessageBoxButtonData[buttons.Count];
+            for (int i = 0; i < buttons.Count; i++)
+            {
+                buttonData[i].flags = (uint)(i == focusButton ? 1 : 0); // Enter picks it
+                buttonData[i].buttonid = i;
+                buttonData[i].text = Marshal.StringToCoTaskMemUTF8(buttons[i]);
+            }
+            GCHandle pinned = GCHandle.Alloc(buttonData, GCHandleType.Pinned);
+            MessageBoxData data = new MessageBoxData();
+            data.flags = 0x80; // buttons left to right
+            data.title = Marshal.StringToCoTaskMemUTF8(title);
+            data.message = Marshal.StringToCoTaskMemUTF8(text);
+            data.numbuttons = buttons.Count;
+            data.buttons = pinned.AddrOfPinnedObject();
+            int chosen;
+            if (SDL_ShowMessageBox(ref data, out chosen) != 0) chosen = -1;
+            pinned.Free();
+            Marshal.FreeCoTaskMem(data.title);
+            Marshal.FreeCoTaskMem(data.message);
+            foreach (MessageBoxButtonData button in buttonData) Marshal.FreeCoTaskMem(button.text);
+            return chosen;
+        }
+
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int SDL_ShowMessageBox(ref MessageBoxData messageboxdata, out int buttonid);
+        static extern int SDL_ShowMessageBox(ref MessageBoxData messageboxdata, out int buttonid);
 
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)]
         public static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);

@@ -116,6 +116,9 @@ namespace Bureau.Tests
         public void Dispose()
         {
             Game.Dispose();
+            // Disposing a game shuts MonoGame's audio down for the process; let the next game start it again.
+            typeof(Microsoft.Xna.Framework.Audio.SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, 0);
             try { Directory.Delete(SaveDir, true); } catch (IOException) { }
         }
     }

@@ -77,7 +77,7 @@ namespace Bureau.Tests
             }
         }
 
-        /// <summary>Presses Start, then picks New Game in the trial menu (Purchase, New Game, Credits).</summary>
+        /// <summary>Presses Start, then takes New Game, the row the trial menu (Purchase, New Game, Credits) starts on.</summary>
         static StoryControl NewGame(GameHarness h)
         {
             StoryControl story = h.Get<StoryControl>("myStoryControl");
@@ -85,7 +85,6 @@ namespace Bureau.Tests
             h.StepUntil(() => h.Get<int>("phase", menu) == 1);
             h.Press(Keys.Space);
             h.StepUntil(() => h.Get<int>("phase", menu) == 5);
-            h.Press(Keys.Down);
             h.Press(Keys.Enter);
             h.StepUntil(() => !menu.isActive && story.currentStory.chapter == "RameshMorningCall");
             return story;

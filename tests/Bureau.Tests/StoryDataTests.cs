@@ -113,6 +113,7 @@ namespace Bureau.Tests
         {
             // The game's own video control and player; Game1.loadPendingVideo loads ref video 12 and queues it.
             VideoControl videoControl = harness.Get<VideoControl>("videoControl");
+            WaitForStopped(videoControl);
             typeof(Game1).GetMethod("loadPendingVideo", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(harness.Game, new object[] { 12 });
 
             // The autosave and the PassThru scenes wait from the moment a video is queued.
@@ -129,6 +130,11 @@ namespace Bureau.Tests
 
             videoControl.update(false);
             Assert.Equal(VideoControl.VideoStatus.Playing, videoControl.currentVideoStatus);
+            WaitForStopped(videoControl);
+        }
+
+        static void WaitForStopped(VideoControl videoControl)
+        {
             DateTime giveUp = DateTime.UtcNow.AddSeconds(10);
             while (videoControl.currentVideoStatus != VideoControl.VideoStatus.Stopped && DateTime.UtcNow < giveUp)
                 Thread.Sleep(50);
