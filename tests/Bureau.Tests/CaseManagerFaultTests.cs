@@ -107,6 +107,8 @@ namespace Bureau.Tests
             CaseManagerGameComponent cm = NewCaseManager();
             RunUntil(cm, () => cm.trainingPhase == 4);
             Press(cm, pad => pad.padXPressed = true);
+            // The first page slides in once the viewer has faded in.
+            RunUntil(cm, () => State(cm) == "evidenceMoving");
             RunUntil(cm, () => State(cm) == "evidenceMenu");
             Press(cm, pad => pad.padBPressed = true);
 
