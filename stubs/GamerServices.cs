@@ -38,8 +38,8 @@ namespace Microsoft.Xna.Framework.GamerServices
     {
         internal static StandInAsyncResult openBox;
 
-        // Unpaid until a test says otherwise.
-        public static bool IsTrialMode { get; set; } = true;
+        // Unpaid until a test says otherwise (the setter is internal: only the tests see it).
+        public static bool IsTrialMode { get; internal set; } = true;
 
         // A box is visible from BeginShowMessageBox until its callback has run.
         public static bool IsVisible
