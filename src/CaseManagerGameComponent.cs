@@ -1133,6 +1133,7 @@ namespace Bureau
             extraCPU = 0;
             lastMinutes = 0;
             rotationProgress = 0;
+            lastRotationValue = -1;
             scanCPULevel = 0;
 
             DisplayText dt = new DisplayText();

@@ -508,6 +508,7 @@ namespace Bureau
             // than the trip. For example, 47 minutes gives 15 per step and 45 in all.
             driveIncrement = totalMinutes / 3;
             driveCounter = 0;
+            drivePhase = 1;
             isActive = true;
             a = addDisplayStaticObject("DriveA", new Vector2(0, 0), 0.65f, 1f, 1, "drivingXbox");
             b = addDisplayStaticObject("DriveB", new Vector2(0, 0), 0.63f, 1f, 1, "drivingXbox");

@@ -91,6 +91,8 @@ namespace Bureau
         SoundBank soundBankStoryKylerVoice;
         StorageDevice storageDevice;
         IAsyncResult result;
+        // The pause box or options box on screen, which Back while paused closes.
+        IAsyncResult pauseBoxResult;
         FileIO myFileIO = new FileIO();
         Bureau.Data.RefDumpClass myRefData = new Bureau.Data.RefDumpClass();
         StoryControl myStoryControl = new StoryControl();
@@ -449,12 +451,17 @@ namespace Bureau
                     else
                     {
                         Stream stream = container.OpenFile(filename1, FileMode.Open);
+                        try
+                        {
+                            XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
 
-                        XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
-
-                        myStoryControl.saveData = (SaveData)serializer.Deserialize(stream);
-                        stream.Close();
-                        container.Dispose();
+                            myStoryControl.saveData = (SaveData)serializer.Deserialize(stream);
+                        }
+                        finally
+                        {
+                            stream.Close();
+                            container.Dispose();
+                        }
                         myStoryControl.canSaveData = true;
                         loadType = "X";
                         myStoryControl.pendingLoadLevel = -1;
@@ -492,12 +499,18 @@ namespace Bureau
                     // longer earlier file remain after the write.
                     if (container.FileExists(filename1)) container.DeleteFile(filename1);
                     Stream stream = container.CreateFile(filename1);
-                    XmlSerializer serializer = new XmlSerializer(typeof(SaveDataMaster));
-                    serializer.Serialize(stream, myStoryControl.saveDataMaster);
-                    stream.Close();
+                    try
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(SaveDataMaster));
+                        serializer.Serialize(stream, myStoryControl.saveDataMaster);
+                    }
+                    finally
+                    {
+                        stream.Close();
+                        container.Dispose();
+                    }
 
                     myStoryControl.canSaveData = true;
-                    container.Dispose();
                     loadType = "X";
                 }
                 catch
@@ -525,10 +538,16 @@ namespace Bureau
                         string filename1 = "saveHeader.sav";
                         if (container.FileExists(filename1)) container.DeleteFile(filename1);
                         Stream stream = container.CreateFile(filename1);
-                        XmlSerializer serializer = new XmlSerializer(typeof(SaveDataMaster));
-                        serializer.Serialize(stream, myStoryControl.saveDataMaster);
-                        stream.Close();
-                        container.Dispose();
+                        try
+                        {
+                            XmlSerializer serializer = new XmlSerializer(typeof(SaveDataMaster));
+                            serializer.Serialize(stream, myStoryControl.saveDataMaster);
+                        }
+                        finally
+                        {
+                            stream.Close();
+                            container.Dispose();
+                        }
 
                         //Save Data
                         loadType = "SAVEGAMEDATA";
@@ -561,10 +580,16 @@ namespace Bureau
                         string filename2 = "BureauKRData" + myStoryControl.saveDataMaster.lastSavedId.ToString() + ".sav";
                         if (container.FileExists(filename2)) container.DeleteFile(filename2);
                         Stream stream2 = container.CreateFile(filename2);
-                        XmlSerializer serializer2 = new XmlSerializer(typeof(SaveData));
-                        serializer2.Serialize(stream2, myStoryControl.saveData);
-                        stream2.Close();
-                        container.Dispose();
+                        try
+                        {
+                            XmlSerializer serializer2 = new XmlSerializer(typeof(SaveData));
+                            serializer2.Serialize(stream2, myStoryControl.saveData);
+                        }
+                        finally
+                        {
+                            stream2.Close();
+                            container.Dispose();
+                        }
                         loadType = "X";
                         // showSaveText is cleared before the header write and set again only after
                         // both files have been written.
@@ -728,7 +753,7 @@ namespace Bureau
                     {
                         if (!myStoryControl.canPause)
                         {
-                            Guide.BeginShowMessageBox(myStoryControl.myPlayer,
+                            pauseBoxResult = Guide.BeginShowMessageBox(myStoryControl.myPlayer,
                                          "(Game Paused)", "(Exit to Menu not available during this sequence)",
                                          new[] { "Resume Game" },
                                          0,
@@ -737,7 +762,7 @@ namespace Bureau
                         }
                         else
                         {
-                            Guide.BeginShowMessageBox(myStoryControl.myPlayer,
+                            pauseBoxResult = Guide.BeginShowMessageBox(myStoryControl.myPlayer,
                             "(Game Paused)", "(Warning - Exit Game will not save data since last autosave.)",
                             new[] { "Resume Game", "Exit Game", "Options" },
                             0,
@@ -758,7 +783,7 @@ namespace Bureau
 
                         if (myStoryControl.saveDataMaster.skipAnimation) s3 += " On";
                         else s3 += " Off";
-                        Guide.BeginShowMessageBox(myStoryControl.myPlayer,
+                        pauseBoxResult = Guide.BeginShowMessageBox(myStoryControl.myPlayer,
                       "(Options)", "Please select one of the following options.  To exit this menu, press an option and select resume.",
                       new[] { s1, s2, s3 },
                       0,
@@ -768,7 +793,7 @@ namespace Bureau
                     }
                     else if (currentError == 16)//Vibrate Set On Off
                     {
-                        Guide.BeginShowMessageBox(myStoryControl.myPlayer,
+                        pauseBoxResult = Guide.BeginShowMessageBox(myStoryControl.myPlayer,
                       "(Options - Vibration)", "Turn Controller vibration On or Off or Resume Game",
                       new[] { "ON", "OFF", "Resume" },
                       0,
@@ -777,7 +802,7 @@ namespace Bureau
                     }
                     else if (currentError == 17)//Fast Text
                     {
-                        Guide.BeginShowMessageBox(myStoryControl.myPlayer,
+                        pauseBoxResult = Guide.BeginShowMessageBox(myStoryControl.myPlayer,
                       "(Options - Fast Text)", "When Fast Text is on - you can skip text by pressing the (A) button",
                       new[] { "ON", "OFF", "Resume" },
                       0,
@@ -786,7 +811,7 @@ namespace Bureau
                     }
                     else if (currentError == 18)//Skip Cutscene
                     {
-                        Guide.BeginShowMessageBox(myStoryControl.myPlayer,
+                        pauseBoxResult = Guide.BeginShowMessageBox(myStoryControl.myPlayer,
                       "(Options - Skip Cutscene)", "When On, press <Start> to skip most cutscenes.  Option does not work during video puzzles.",
                       new[] { "ON", "OFF", "Resume" },
                       0,
@@ -1134,13 +1159,13 @@ namespace Bureau
                 {
                     currentError = 4;
                 }
-                else if (myStoryControl.foundPlayer & foundStorage)
+                else if (myStoryControl.foundPlayer & foundStorage & Environment.OSVersion.Platform == PlatformID.Xbox)
                 {
                     SignedInGamer currentGamer = Gamer.SignedInGamers[myStoryControl.myPlayer];
                     if (currentGamer == null)
                     {
-                        // Losing the signed-in gamer after storage was found gives error 8, which
-                        // ends the game.
+                        // On the Xbox, losing the signed-in gamer after storage was found gives
+                        // error 8, which ends the game. The PC version needs no profile.
                         currentError = 8;
                     }
                 }
@@ -1222,9 +1247,7 @@ namespace Bureau
                 else if (pauseGame & Guide.IsVisible & currentError == 0)
                 {
                     int? buttonpressed;
-                    // This ends a message box using the stored storage-selector result, not the
-                    // dialog's own result.
-                    buttonpressed = Guide.EndShowMessageBox(result);
+                    buttonpressed = Guide.EndShowMessageBox(pauseBoxResult);
                     pauseGame = false;
                     //resume
                     currentError = 0;
@@ -1524,10 +1547,11 @@ namespace Bureau
             }
             else
             {
-                // With no request pending, a finished cue chains to the next one. TenseMysteryTone
+                // With no request pending, a finished cue chains to the next one, unless the music
+                // was stopped on request (currentMusic is then empty). TenseMysteryTone
                 // and Feedback_Positive lead into each other, Feedback_Positive goes on to
                 // MysteryTone_Pt1, and the upbeat theme goes on to the mystery loop.
-                if (engineSoundMusic.IsStopped)
+                if (engineSoundMusic.IsStopped & currentMusic != "")
                 {
                     if (engineSoundMusic.Name == "Feedback_Negative")
                     {

@@ -59,8 +59,9 @@ namespace Bureau
 
 
         /// <summary>
-        /// canFireGun is cleared on each shot and set again only once the trigger drops below 0.1.
-        /// Holding the trigger therefore fires just once.
+        /// canFireGun is set when the gun has slid in and cleared on each shot and when time is up.
+        /// In the aim phase it is set again once the trigger drops below 0.1, so holding the
+        /// trigger fires just once.
         /// </summary>
         bool canFireGun = false;
         bool firedGun = false;
@@ -467,7 +468,7 @@ namespace Bureau
         {
             foreach (DisplayData d in displayList)
             {
-                if (d.currentFrame != d.endFrame)
+                if (d.currentFrame != d.endFrame && d.isDisplayed)
                 {
                     if (d.animationFlipped)
                         d.currentFrame--;
@@ -898,7 +899,7 @@ namespace Bureau
                     headShotsDisplay.position = Vector2.SmoothStep(new Vector2(-500, 250), new Vector2(200, 250), (float)progressB);
                     if (bulletHits > 0)
                         hitsDisplay.isDisplayed = true;
-                    if (headShots > 0)
+                    if (headShots > 0 || headShotsB > 0)
                         headShotsDisplay.isDisplayed = true;
                     if (progressB > 1)
                     {
@@ -963,7 +964,7 @@ namespace Bureau
                                     hitsDisplayScoreB.isDisplayed = true;
                                     hitsDisplayScoreB.baseImageName = "1";
                                 }
-                                if (hitsDisplayScoreB.baseImageName == "1" && bulletHitsB > 1)
+                                else if (hitsDisplayScoreB.baseImageName == "1" && bulletHitsB > 1)
                                     hitsDisplayScoreB.baseImageName = "2";
                                 else if (hitsDisplayScoreB.baseImageName == "2" && bulletHitsB > 2)
                                     hitsDisplayScoreB.baseImageName = "3";
@@ -1016,9 +1017,9 @@ namespace Bureau
                     progressB += gameTime.ElapsedGameTime.TotalMilliseconds / messageTimeSlower.TotalMilliseconds;
                     if (progressB > 1)
                     {
-                        // Only reached when there was a head shot, so the first digit shown is
-                        // always 1.
-                        if (headShotsDisplayScore.isDisplayed == false)
+                        // Only reached when there was a head shot. Target A's count is shown
+                        // first, then target B's.
+                        if (headShotsDisplayScore.isDisplayed == false && headShots > 0)
                         {
                             headShotsDisplayScore.isDisplayed = true;
                             headShotsDisplayScore.baseImageName = "1";
@@ -1033,6 +1034,19 @@ namespace Bureau
                                 headShotsDisplayScore.baseImageName = "4";
                             else if (headShotsDisplayScore.baseImageName == "4" && headShots > 4)
                                 headShotsDisplayScore.baseImageName = "4+";
+                            else if (headShotsDisplayScoreB.isDisplayed == false && headShotsB > 0)
+                            {
+                                headShotsDisplayScoreB.isDisplayed = true;
+                                headShotsDisplayScoreB.baseImageName = "1";
+                            }
+                            else if (headShotsDisplayScoreB.baseImageName == "1" && headShotsB > 1)
+                                headShotsDisplayScoreB.baseImageName = "2";
+                            else if (headShotsDisplayScoreB.baseImageName == "2" && headShotsB > 2)
+                                headShotsDisplayScoreB.baseImageName = "3";
+                            else if (headShotsDisplayScoreB.baseImageName == "3" && headShotsB > 3)
+                                headShotsDisplayScoreB.baseImageName = "4";
+                            else if (headShotsDisplayScoreB.baseImageName == "4" && headShotsB > 4)
+                                headShotsDisplayScoreB.baseImageName = "4+";
                             else
                             {
                                 eraseBullets();
@@ -1427,7 +1441,8 @@ namespace Bureau
                     else if( myGamePad.rightTrigger < .1f)
                     {
                         rightTriggerReleased = true;
-                        canFireGun = true;
+                        if (shootingType == shootingTypesEnum.cursorLoop)
+                            canFireGun = true;
                     }
                 }
                 else

@@ -99,6 +99,7 @@ namespace Bureau
             messageText = "(Use the joystick to get back to the car)";
             displayTextMessage = true;
             threeStrikes = 0;
+            previousBlockId = -1;
             isHannahBit = false;
         }
         public void initializeCarson()
@@ -112,6 +113,7 @@ namespace Bureau
 
             messageText = "(Move joystick forward to start - follow her cries before it is too late.)";
             threeStrikes = 0;
+            previousBlockId = -1;
             displayTextMessage = true;
             isHannahBit = false;
         }
@@ -124,6 +126,7 @@ namespace Bureau
 
             currentMazeData = getMazeDataStatic(101);
             threeStrikes = 0;
+            previousBlockId = -1;
         }
         public void initializeMotelNightA()
         {
@@ -134,6 +137,7 @@ namespace Bureau
 
             currentMazeData = getMazeDataStatic(201);
             threeStrikes = 0;
+            previousBlockId = -1;
         }
         /// <summary>
         /// Appends a node. Lookups take the first entry with a matching id, so a repeated id leaves
@@ -350,8 +354,8 @@ namespace Bureau
                         else
                         {
                             // The blocked message and sound show once per node. Pressing north
-                            // again at the same node shows nothing until a block at another node
-                            // resets this.
+                            // again at the same node shows nothing until a block at another node,
+                            // or a new start of the maze, resets this.
                             if (previousBlockId != currentMazeData.mazeId)
                             {
                                 displayTextMessage = true;

@@ -1852,12 +1852,13 @@ namespace Bureau
 
         /// <summary>
         /// Rebuilds the choices of scene 2, the load screen, from the save list. Each slot becomes
-        /// choice id = slot id leading to scene 10 + id. A final "Back to Main Menu" choice gets id
-        /// max + 1 and leads to scene 3. Example: slots 1 and 3 give choices 1, 3 and 4.
+        /// the next choice id, in list order, leading to scene 10 + slot id. A final "Back to Main
+        /// Menu" choice gets the id after them and leads to scene 3. Example: slots 1 and 3 give
+        /// choices 1 and 2 (scenes 11 and 13) and Back as choice 3.
         /// </summary>
         public void updateLoadText()
         {
-            int maxId = 1;
+            int maxId = 0;
             QuestionData q = new QuestionData();
 
             //Push hardcoded text to the interface
@@ -1872,7 +1873,7 @@ namespace Bureau
                     {
                         q = new QuestionData();
 
-                        q.id = myShell.id;
+                        q.id = maxId + 1;
 
                         // Save times are stored as DateTime and shown in the player's local time.
                         q.questionText = myShell.id + ": Last Saved On - " + myShell.saveDateTime.ToLocalTime().ToString();
@@ -1880,8 +1881,8 @@ namespace Bureau
 
                         myData.questions.Add(q);
 
-                        if (myShell.id > maxId)
-                            maxId = myShell.id;
+                        if (q.id > maxId)
+                            maxId = q.id;
                     }
 
                     q = new QuestionData();

@@ -1218,8 +1218,8 @@ private void updateFramesTargets(bool isDown)
                 }
             }
             // A delta of 0 on the first visible frame means it has not started. count = 1 stops
-            // the state ending on this same update.
-            if (getFrameData(1 + startFrameOffset).delta == 0)
+            // the state ending on this same update. An empty list has no first frame to start.
+            if (getFrameData(1 + startFrameOffset).delta == 0 & getFrameData(1 + startFrameOffset).isValid)
             {
                 turnOnFrame(1 + startFrameOffset);
                 count = 1;

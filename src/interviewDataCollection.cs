@@ -191,9 +191,10 @@ namespace Bureau
         {
           if (!saveData.checkForVariable("Rapport:" + currentPerson))
           {
-            // No rapport found, unlock it.
-            getInterviewData(2).isRapport = true;
-            getInterviewData(2).isLocked = true;
+            // No rapport found, unlock it. The rapport topic is found by its id, since its
+            // position depends on whether the first topic is unlocked.
+            interviewList.First(d => d.id == 2).isRapport = true;
+            interviewList.First(d => d.id == 2).isLocked = true;
           }
         }
       }

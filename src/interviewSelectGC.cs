@@ -642,9 +642,10 @@ namespace Bureau
 								playSimpleSFX.Add("Arcade Beep 02");
 								if (currentSelected != -1)
 								{
-									// Leaving with B still records the current row as the
-									// selection.
-									saveSelectedId();
+									// Leaving with B records the ticked row as the selection,
+									// wherever the cursor is.
+									foreach (interviewDataCollection.InterviewData tempI in interviewData.interviewList)
+										if (tempI.isSelected) saveSelectedById(tempI.orderId);
 								}
 
 								screenStatus = screenStatusEnum.FadeOutExit;

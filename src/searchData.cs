@@ -311,7 +311,7 @@ namespace Bureau {
                 default: jobNumber = "G-"; break;
             }
 
-            jobNumber += "" + myRandom.Next(9) + myRandom.Next(9) + myRandom.Next(9) + myRandom.Next(9) + myRandom.Next(9) + "-" + myRandom.Next(9);
+            jobNumber += "" + myRandom.Next(10) + myRandom.Next(10) + myRandom.Next(10) + myRandom.Next(10) + myRandom.Next(10) + "-" + myRandom.Next(10);
         }
 
         /// <summary>

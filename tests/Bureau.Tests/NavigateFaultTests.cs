@@ -86,6 +86,28 @@ namespace Bureau.Tests
         }
 
         [Fact]
+        public void TriggerPulledWhileTheGunSlidesInFiresNoShot()
+        {
+            // Game 4: the first shot decides Holly's fate and ends the scene.
+            GameComponentNavigate nav = NewNav();
+            nav.myNavDataControl.startNavScene("training");
+            nav.myNavDataControl.isShooting = 4;
+            DisplayData gun = null;
+            for (int i = 0; i < 300 && (gun == null || gun.position.X <= -500); i++)
+            {
+                Run(nav, 1);
+                gun = harness.Get<DisplayData>("kendallGun", nav);
+            }
+            Assert.True(gun.position.X > -500 && gun.position.X < 0);
+
+            nav.myGamePad.rightTrigger = 1;
+            Run(nav, 1);
+
+            Assert.False(nav.saveData.checkForVariable("HollyDead"));
+            Assert.True(nav.myNavDataControl.isActive);
+        }
+
+        [Fact]
         public void HeadShotsOnTargetBPlayTheHeadShotLineOnce()
         {
             GameComponentNavigate nav = NewNav();

@@ -13,6 +13,7 @@ namespace Bureau.Tests
     public class StoryFaultTests : IClassFixture<GameHarness>, IDisposable
     {
         static readonly string videoChapter = Path.Combine(AppContext.BaseDirectory, "Content", "Story", "FaultTestVideoControl.xml");
+        static readonly string loadChapter = Path.Combine(AppContext.BaseDirectory, "Content", "Story", "FaultTestLoadGame.xml");
         readonly GameHarness harness;
 
         public StoryFaultTests(GameHarness harness)
@@ -23,6 +24,7 @@ namespace Bureau.Tests
         public void Dispose()
         {
             File.Delete(videoChapter);
+            File.Delete(loadChapter);
         }
 
         StoryControl NewStory()
@@ -108,6 +110,54 @@ namespace Bureau.Tests
             Assert.Equal(3, story.currentStory.sceneId);
             Assert.True(story.saveData.checkForVariable("TriggerPulled"));
             Assert.False(story.saveData.checkForVariable("VideoEnded"));
+        }
+
+        [Fact]
+        public void LoadScreenWithAGapInTheSlotsKeepsBackSelectable()
+        {
+            File.WriteAllText(loadChapter,
+                "<SampleData><myStoryList>" +
+                "<StoryData><sceneId>2</sceneId><sceneType>BasicDialogue</sceneType><displayStateId>12</displayStateId></StoryData>" +
+                "<StoryData><sceneId>3</sceneId><sceneType>PassThru</sceneType><displayStateId>12</displayStateId></StoryData>" +
+                "<StoryData><sceneId>11</sceneId><sceneType>PassThru</sceneType><displayStateId>12</displayStateId></StoryData>" +
+                "<StoryData><sceneId>13</sceneId><sceneType>PassThru</sceneType><displayStateId>12</displayStateId></StoryData>" +
+                "</myStoryList></SampleData>");
+            StoryControl story = NewStory();
+            story.saveDataMaster.fastTextSkip = true;
+            story.saveDataMaster.saveData(1);
+            story.saveDataMaster.saveData(3);
+            story.loadNewChapter("FaultTestLoadGame", 2);
+            story.updateLoadText();
+            story.loadNextStory(2);
+
+            // Down twice to the last choice, Back to Main Menu, then A.
+            GameTime step = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(200));
+            GamePadControl down = new GamePadControl();
+            down.anyDirection = GamePadControl.direction.S;
+            story.updateStory(down, VideoControl.VideoStatus.Stopped, 0, step, false);
+            story.updateStory(down, VideoControl.VideoStatus.Stopped, 0, step, false);
+            GamePadControl a = new GamePadControl();
+            a.padAPressed = true;
+            story.updateStory(a, VideoControl.VideoStatus.Stopped, 0, step, false);
+
+            Assert.Equal(3, story.currentStory.sceneId);
+        }
+
+        [Fact]
+        public void SecondDriveFadesInFully()
+        {
+            DrivingGameComponent drive = new DrivingGameComponent(harness.Game);
+            drive.myCoreDisplayElements = harness.Get<CoreDisplayElements>("myCoreDisplayElements");
+            drive.doADrive("Traveling to meeting with Agent Kyler...", 90);
+            for (int i = 0; i < 2000 && drive.isActive; i++)
+                drive.Update(new GameTime());
+            Assert.False(drive.isActive);
+
+            drive.doADrive("Traveling to meeting with Agent Kyler...", 90);
+            for (int i = 0; i < 2000 && drive.driveCounter < 2; i++)
+                drive.Update(new GameTime());
+
+            Assert.Equal(0, harness.Get<Color>("Colori", drive).A);
         }
 
         [Fact]

@@ -110,6 +110,16 @@ namespace Bureau.Tests
             Assert.Equal(chapter, app.loadChapter);
         }
 
+        [Fact]
+        public void EmptyTaskListStillTakesInput()
+        {
+            OpenToDo();
+
+            Press(pad => pad.padAPressed = true);
+
+            Assert.Equal("SelectTask", harness.Get<object>("myBaseState", app).ToString());
+        }
+
         interviewSelectGC NewInterviewSelect(params string[] flags)
         {
             interviewSelectGC screen = new interviewSelectGC(harness.Game);
@@ -130,6 +140,36 @@ namespace Bureau.Tests
             Assert.Single(shown, d => d.baseImageName == "BoxCheck");
             Assert.DoesNotContain(shown, d => d.baseImageName == "BoxEmpty" && d.objectId == 1);
             Assert.Equal(2, shown.Count(d => d.baseImageName == "InterviewSelectBar"));
+        }
+
+        [Fact]
+        public void HollysRapportTopicIsLockedWhenHerFirstTopicIsNotOpen()
+        {
+            interviewSelectGC screen = NewInterviewSelect("HollyRapportTeacher", "HollyHouse");
+
+            screen.startInterviewSelect("Holly", saveData);
+
+            Assert.True(saveData.checkForVariable("Select:HollyHouse"));
+            Assert.False(saveData.checkForVariable("Select:HollyRapportTeacher"));
+        }
+
+        [Fact]
+        public void BackSavesTheTickedTopicNotTheRowUnderTheCursor()
+        {
+            // Rows: Holly's first topic (done), her locked rapport topic, and HollyHouse, ticked.
+            interviewSelectGC screen = NewInterviewSelect("HollyActive", "HollyActiveComplete", "HollyRapportTeacher", "HollyHouse");
+            screen.startInterviewSelect("Holly", saveData);
+            for (int i = 0; i < 100; i++)
+                screen.Update(frame);
+
+            screen.myGamePad.anyDirection = GamePadControl.direction.N;
+            screen.Update(frame);
+            screen.myGamePad = new GamePadControl();
+            screen.myGamePad.padBPressed = true;
+            screen.Update(frame);
+
+            Assert.True(saveData.checkForVariable("Select:HollyHouse"));
+            Assert.False(saveData.checkForVariable("Select:HollyRapportTeacher"));
         }
 
         [Fact]
