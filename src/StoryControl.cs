@@ -1873,16 +1873,13 @@ namespace Bureau
                     {
                         q = new QuestionData();
 
-                        q.id = maxId + 1;
+                        q.id = ++maxId;
 
                         // Save times are stored as DateTime and shown in the player's local time.
                         q.questionText = myShell.id + ": Last Saved On - " + myShell.saveDateTime.ToLocalTime().ToString();
                         q.sceneId = 10 + myShell.id;
 
                         myData.questions.Add(q);
-
-                        if (q.id > maxId)
-                            maxId = q.id;
                     }
 
                     q = new QuestionData();
