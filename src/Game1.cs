@@ -68,7 +68,7 @@ namespace Bureau
         int i = 0;
         StartMenuGC startMenuGC;
         DrivingGameComponent DriveGC;
-        Microsoft.Xna.Framework.Media.VideoPlayer videoPlayer;
+        VideoPlayer videoPlayer;
         SpriteFont myPDAFontHeader;
         SpriteFont myPDAFontRegular;
         SpriteFont MainFontRegular;
@@ -131,7 +131,7 @@ namespace Bureau
             // All components share one SFX queue and one voice queue. Update plays every queued
             // name, then clears the list.
             myToDoApp.initialize(playSimpleSFX);
-            videoPlayer = new Microsoft.Xna.Framework.Media.VideoPlayer();
+            videoPlayer = new VideoPlayer();
             Navgc.myVideoPlayer = videoPlayer;
             startMenuGC.myVideoPlayer = videoPlayer;
             vEngine.addData();
@@ -1594,7 +1594,7 @@ namespace Bureau
                 if (myvideoData.refId == id)
                 {
 
-                    Microsoft.Xna.Framework.Media.Video newVideo = Content.Load<Video>("Video/" + myvideoData.refGroupName + "/" + myvideoData.refName);
+                    Video newVideo = Content.Load<Video>("Video/" + myvideoData.refGroupName + "/" + myvideoData.refName);
                     videoControl.addPendingVideo(newVideo, myvideoData.refName);
                     myStoryControl.pendingPlayVideoId = -1;
 
@@ -1684,7 +1684,7 @@ namespace Bureau
             }
             catch
             {
-                System.Console.WriteLine("Error A345A in loading Recatable - filename = " + fileName);
+                Console.WriteLine("Error A345A in loading Recatable - filename = " + fileName);
             }
         }
         //----
