@@ -1663,7 +1663,6 @@ namespace Bureau
         //----
         private void loadRectangle(String fileName)
         {
-            List<String> keyList = new List<string>();
             try
             {
                 using (StreamReader loadFileText = new StreamReader(TitleContainer.OpenStream("Content/SpriteSheetData/" + fileName + ".txt")))
@@ -1674,9 +1673,8 @@ namespace Bureau
                         string[] splitSheets = line.Split('=');
                         string rect = splitSheets[1].Trim();
                         string[] numbers = rect.Split(' ');
-                        Rectangle newVar2 = new Rectangle(Int32.Parse(numbers[0]), Int32.Parse(numbers[1]), Int32.Parse(numbers[2]), Int32.Parse(numbers[3]));
-                        keyList.Add(splitSheets[0].Trim());
-                        spriteSourceRectanglesOld.Add(splitSheets[0].Trim(), newVar2);
+                        Rectangle spriteRectangle = new Rectangle(Int32.Parse(numbers[0]), Int32.Parse(numbers[1]), Int32.Parse(numbers[2]), Int32.Parse(numbers[3]));
+                        spriteSourceRectanglesOld.Add(splitSheets[0].Trim(), spriteRectangle);
                     }
                 }
 
@@ -1700,19 +1698,19 @@ namespace Bureau
                 // Each sprite rectangle comes from its x, y, w and h attributes. The last 4
                 // characters of the name are removed, so "Disk.png" becomes "Disk". A repeated
                 // name throws, because Dictionary.Add does not accept duplicates.
-                XElement xx = XElement.Load("Content/SpriteSheetData/" + fileName + ".xml");
-                foreach (XElement category in xx.DescendantNodesAndSelf())
+                XElement sheetXml = XElement.Load("Content/SpriteSheetData/" + fileName + ".xml");
+                foreach (XElement element in sheetXml.DescendantNodesAndSelf())
                 {
-                    if (category.Name=="sprite")
+                    if (element.Name=="sprite")
                     {
-                        name = category.Attribute("n").Value;
+                        name = element.Attribute("n").Value;
                         name = name.Substring(0, name.Length - 4);
-                            xvalue = category.Attribute("x").Value;
-                            yvalue = category.Attribute("y").Value;
-                            wvalue = category.Attribute("w").Value;
-                            hvalue = category.Attribute("h").Value;
-                            Rectangle newVar2 = new Rectangle(Int32.Parse(xvalue), Int32.Parse(yvalue), Int32.Parse(wvalue), Int32.Parse(hvalue));
-                            spriteSourceRectanglesOld.Add(name, newVar2);
+                            xvalue = element.Attribute("x").Value;
+                            yvalue = element.Attribute("y").Value;
+                            wvalue = element.Attribute("w").Value;
+                            hvalue = element.Attribute("h").Value;
+                            Rectangle spriteRectangle = new Rectangle(Int32.Parse(xvalue), Int32.Parse(yvalue), Int32.Parse(wvalue), Int32.Parse(hvalue));
+                            spriteSourceRectanglesOld.Add(name, spriteRectangle);
                             
                     }
                 }
