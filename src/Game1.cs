@@ -1246,8 +1246,7 @@ namespace Bureau
                 }
                 else if (pauseGame & Guide.IsVisible & currentError == 0)
                 {
-                    int? buttonpressed;
-                    buttonpressed = Guide.EndShowMessageBox(pauseBoxResult);
+                    Guide.EndShowMessageBox(pauseBoxResult);
                     pauseGame = false;
                     //resume
                     currentError = 0;
