@@ -382,7 +382,6 @@ namespace Bureau
                     saveData.hour = 9;
                     saveData.minute = 35;            
            
-                    List<string> driveList = new List<string>();
                     currentStory.chapter = "DrivingWarehouseExam";
 
                     DriveGC.doMap1();
