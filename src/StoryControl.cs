@@ -120,7 +120,7 @@ namespace Bureau
         private bool isResumeData = false;
 
         private bool findStory = false;
-        private int notUsed = 0;
+        private int hiddenQuestions = 0;
 
         int sceneId = -1;
         int videoControlReturnId = -1;
@@ -1025,7 +1025,7 @@ namespace Bureau
             isQuestion4 = false;
             isQuestion5 = false;
 
-            notUsed = 0;
+            hiddenQuestions = 0;
 
             foreach (QuestionData singleQuestion in questions)
             {
@@ -1057,7 +1057,7 @@ namespace Bureau
                     }
                 }
                 else
-                    notUsed++;
+                    hiddenQuestions++;
             }
 
             // Choices are stacked 27 pixels per text line below the main text. For example, with
@@ -1070,7 +1070,7 @@ namespace Bureau
             QuestionPosition5 = new Vector2(290, QuestionPosition4.Y + (27 * myDisplayQuestion4.returnLines));
 
             //Update totalQuestions to reduce selection when questions not used at this point in narrative
-            totalQuestions = questions.Count() - notUsed;
+            totalQuestions = questions.Count() - hiddenQuestions;
         }
         public void addQuestionText(string text, DisplayText currentQuestionText)
         {
