@@ -410,7 +410,6 @@ namespace Bureau
         /// </summary>
         private bool fadeInAllComplete()
         {
-            bool isComplete = false;
             // Reads the level back from newGame rather than keeping its own counter. Every entry
             // gets the same colour, so the fade still moves evenly.
             tempColor = newGame.myColor;
@@ -423,7 +422,7 @@ namespace Bureau
             if (tempColor.A == 255)
                 return true;
 
-            return isComplete;
+            return false;
         }
         /// <summary>
         /// Moves the highlight in response to up and down input. Each item has a plain and a
