@@ -48,9 +48,9 @@ namespace Bureau
         public int playClip = -1;
         public int death = -1;
         public int showNavExit = -1;
-        public void setShootingGame(int has, int head, string file)
+        public void setShootingGame(int hits, int head, string file)
         {
-            bulletHits = has;
+            bulletHits = hits;
             headShots = head;
             shootFile = file;
         }
