@@ -772,20 +772,20 @@ namespace Bureau
                     }
                     else if (currentError == 15)//Options
                     {
-                        String s1 = "Vibration = ";
-                        String s2 = "Fast Text = ";
-                        String s3 = "Skip Cutscene=";
-                        if (myStoryControl.saveDataMaster.vibrationOn) s1 += " On";
-                        else s1+= " Off";
+                        String vibrationLabel = "Vibration = ";
+                        String fastTextLabel = "Fast Text = ";
+                        String skipCutsceneLabel = "Skip Cutscene=";
+                        if (myStoryControl.saveDataMaster.vibrationOn) vibrationLabel += " On";
+                        else vibrationLabel+= " Off";
 
-                        if (myStoryControl.saveDataMaster.fastTextSkip) s2 += " On";
-                        else s2 += " Off";
+                        if (myStoryControl.saveDataMaster.fastTextSkip) fastTextLabel += " On";
+                        else fastTextLabel += " Off";
 
-                        if (myStoryControl.saveDataMaster.skipAnimation) s3 += " On";
-                        else s3 += " Off";
+                        if (myStoryControl.saveDataMaster.skipAnimation) skipCutsceneLabel += " On";
+                        else skipCutsceneLabel += " Off";
                         pauseBoxResult = Guide.BeginShowMessageBox(myStoryControl.myPlayer,
                       "(Options)", "Please select one of the following options.  To exit this menu, press an option and select resume.",
-                      new[] { s1, s2, s3 },
+                      new[] { vibrationLabel, fastTextLabel, skipCutsceneLabel },
                       0,
                       MessageBoxIcon.None,
                       updateError, null);
