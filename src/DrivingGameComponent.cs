@@ -142,7 +142,7 @@ namespace Bureau
         /// <summary>
         /// Cursor speed in pixels per frame at full stick deflection.
         /// </summary>
-        int i = 6;
+        int cursorSpeed = 6;
         bool inverseY = false;
 
         bool locationSelected = false;
@@ -194,18 +194,18 @@ namespace Bureau
             {
                 Console.WriteLine("x,y= " + cursor.position.X + "," + cursor.position.Y);
             }
-            // Dead zone of 0.1. Speed is i pixels per frame scaled by deflection, so full tilt
+            // Dead zone of 0.1. Speed is cursorSpeed pixels per frame scaled by deflection, so full tilt
             // moves 6 pixels.
             if (gamePad.joyBothVector.X < -.1f)
             {
-                cursor.position.X -= i * Math.Abs(gamePad.joyBothVector.X);
+                cursor.position.X -= cursorSpeed * Math.Abs(gamePad.joyBothVector.X);
                 // Past -4 on the left, the cursor is put back at 5. On the right it stops at 1221.
                 if (cursor.position.X < -4)
                     cursor.position.X = 5;
             }
             else if (gamePad.joyBothVector.X > .1f)
             {
-                cursor.position.X += i * Math.Abs(gamePad.joyBothVector.X);
+                cursor.position.X += cursorSpeed * Math.Abs(gamePad.joyBothVector.X);
                 if (cursor.position.X > 1280 - 59)
                     cursor.position.X = 1280 - 59;
             }
@@ -215,9 +215,9 @@ namespace Bureau
             if (gamePad.joyBothVector.Y < -.1f)
             {
                 if (inverseY)
-                    cursor.position.Y -= i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursor.position.Y -= cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
                 else
-                    cursor.position.Y += i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursor.position.Y += cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
 
                 // Y stays between -30 and 663.
                 if (cursor.position.Y > 720 - 57)
@@ -228,9 +228,9 @@ namespace Bureau
             else if (gamePad.joyBothVector.Y > .1f)
             {
                 if (inverseY)
-                    cursor.position.Y += i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursor.position.Y += cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
                 else
-                    cursor.position.Y -= i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursor.position.Y -= cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
 
                 if (cursor.position.Y > 720 - 57)
                     cursor.position.Y = 720 - 57;

@@ -116,7 +116,7 @@ namespace Bureau
         /// <summary>
         /// Cursor speed in pixels per frame at full stick deflection.
         /// </summary>
-        int i = 6;
+        int cursorSpeed = 6;
         bool inverseY = false;
 
  #endregion
@@ -1474,23 +1474,23 @@ namespace Bureau
         {
             if (gamePad.joyBothVector.X < -.1f)//left check
             {
-                cursorData.position.X -= i * Math.Abs(gamePad.joyBothVector.X);
+                cursorData.position.X -= cursorSpeed * Math.Abs(gamePad.joyBothVector.X);
                 // Going past X -4 moves the cursor to X 5 rather than clamping it at the edge.
                 if (cursorData.position.X < -4)
                     cursorData.position.X = 5;
             }
             else if (gamePad.joyBothVector.X > .1f)//right check
             {
-                cursorData.position.X += i * Math.Abs(gamePad.joyBothVector.X);
+                cursorData.position.X += cursorSpeed * Math.Abs(gamePad.joyBothVector.X);
                 if (cursorData.position.X >1181)
                     cursorData.position.X = 1181;
             }
             if (gamePad.joyBothVector.Y < -.1f)//down check
             {
                 if (inverseY)
-                    cursorData.position.Y -= i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursorData.position.Y -= cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
                 else
-                    cursorData.position.Y += i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursorData.position.Y += cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
                 if (cursorData.position.Y > 663)
                     cursorData.position.Y =663;
                 else if(cursorData.position.Y < -10)
@@ -1499,9 +1499,9 @@ namespace Bureau
             else if (gamePad.joyBothVector.Y > .1f)//up check
             {
                 if (inverseY)
-                    cursorData.position.Y += i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursorData.position.Y += cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
                 else
-                    cursorData.position.Y -= i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursorData.position.Y -= cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
                 if (cursorData.position.Y > 663)
                     cursorData.position.Y = 663;
                 else if (cursorData.position.Y < -30)
