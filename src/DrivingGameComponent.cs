@@ -38,9 +38,9 @@ namespace Bureau
         List<DisplayData> displayList = new List<DisplayData>();
         List<DisplayText> displayText = new List<DisplayText>();
 
-        DisplayData a;
-        DisplayData b;
-        DisplayData c;
+        DisplayData driveA;
+        DisplayData driveB;
+        DisplayData driveC;
         DisplayData clock;
         DisplayData cursor;
 
@@ -510,15 +510,15 @@ namespace Bureau
             driveCounter = 0;
             drivePhase = 1;
             isActive = true;
-            a = addDisplayStaticObject("DriveA", new Vector2(0, 0), 0.65f, 1f, 1, "drivingXbox");
-            b = addDisplayStaticObject("DriveB", new Vector2(0, 0), 0.63f, 1f, 1, "drivingXbox");
-            c = addDisplayStaticObject("DriveC", new Vector2(0, 0), 0.62f, 1f, 1, "drivingXbox");
+            driveA = addDisplayStaticObject("DriveA", new Vector2(0, 0), 0.65f, 1f, 1, "drivingXbox");
+            driveB = addDisplayStaticObject("DriveB", new Vector2(0, 0), 0.63f, 1f, 1, "drivingXbox");
+            driveC = addDisplayStaticObject("DriveC", new Vector2(0, 0), 0.62f, 1f, 1, "drivingXbox");
             clock = addDisplayStaticObject("MapClockIcon", new Vector2(1000, 60), 0.9f, 1f, 1, "drivingXbox");
 
             displayList.Add(clock);
-            displayList.Add(a);
-            displayList.Add(b);
-            displayList.Add(c);
+            displayList.Add(driveA);
+            displayList.Add(driveB);
+            displayList.Add(driveC);
             DisplayText d = new DisplayText();
             d.addTextRaw(DisplayText.GroupTextType.TextBoxSpecial, driveText, Color.White, new Vector2(300, 600), true, myCoreDisplayElements.myPDAFontRegular,700);
             displayText.Add(d);
@@ -630,52 +630,52 @@ namespace Bureau
                         // After 16 frames (255 down to 15) the roles rotate: the faded image
                         // becomes fully transparent and moves to .6, and the next one is made
                         // opaque.
-                        if (a.myColor.A > 20)
+                        if (driveA.myColor.A > 20)
                         {
-                            subtractColor(ref a.myColor, 15);
-                            if (a.myColor.A < 20)
+                            subtractColor(ref driveA.myColor, 15);
+                            if (driveA.myColor.A < 20)
                             {
-                                b.depth = .65f;
-                                c.depth = .64f;
-                                a.depth = .6f;
-                                a.myColor = new Color(0, 0, 0, 0);
-                                b.myColor = new Color(255, 255, 255, 255);
-                                c.myColor = new Color(255, 255, 255, 255);
+                                driveB.depth = .65f;
+                                driveC.depth = .64f;
+                                driveA.depth = .6f;
+                                driveA.myColor = new Color(0, 0, 0, 0);
+                                driveB.myColor = new Color(255, 255, 255, 255);
+                                driveC.myColor = new Color(255, 255, 255, 255);
                                 drivePhase = 2;
                             }
                         }
                     }
                     else if (drivePhase == 2)
                     {
-                        if (b.myColor.A > 20)
+                        if (driveB.myColor.A > 20)
                         {
-                            subtractColor(ref b.myColor, 15);
-                            if (b.myColor.A < 20)
+                            subtractColor(ref driveB.myColor, 15);
+                            if (driveB.myColor.A < 20)
                             {
-                                c.depth = .65f;
-                                a.depth = .64f;
-                                b.depth = .6f;
-                                b.myColor = new Color(0, 0, 0, 0);
-                                c.myColor = new Color(255, 255, 255, 255);
-                                a.myColor = new Color(255, 255, 255, 255);
+                                driveC.depth = .65f;
+                                driveA.depth = .64f;
+                                driveB.depth = .6f;
+                                driveB.myColor = new Color(0, 0, 0, 0);
+                                driveC.myColor = new Color(255, 255, 255, 255);
+                                driveA.myColor = new Color(255, 255, 255, 255);
                                 drivePhase = 3;
                             }
                         }
                     }
                     else if (drivePhase == 3)
                     {
-                        if (c.myColor.A > 20)
+                        if (driveC.myColor.A > 20)
                         {
-                            subtractColor(ref c.myColor, 15);
-                            if (c.myColor.A < 20)
+                            subtractColor(ref driveC.myColor, 15);
+                            if (driveC.myColor.A < 20)
                             {
-                                a.depth = .65f;
-                                b.depth = .64f;
-                                c.depth = .6f;
-                                c.myColor = new Color(0, 0, 0, 0);
-                                b.myColor = new Color(255, 255, 255, 255);
+                                driveA.depth = .65f;
+                                driveB.depth = .64f;
+                                driveC.depth = .6f;
+                                driveC.myColor = new Color(0, 0, 0, 0);
+                                driveB.myColor = new Color(255, 255, 255, 255);
                                 drivePhase = 1;
-                                // This counts one complete a-b-c cycle.
+                                // This counts one complete DriveA-B-C cycle.
                                 driveCounter++;
                                 // The clock moves only when the finished cycle count is 3, 4 or 5.
                                 // So it advances exactly three times per drive, by driveIncrement
