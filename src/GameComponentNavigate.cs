@@ -86,7 +86,7 @@ namespace Bureau
         DisplayData targetA = new DisplayData();
         DisplayData targetB = new DisplayData();
         DisplayData targetC = new DisplayData();
-        DisplayData target = new DisplayData();
+        DisplayData crosshair = new DisplayData();
         DisplayData hitsDisplay = new DisplayData();
         DisplayData headShotsDisplay = new DisplayData();
         DisplayData hitsDisplayScore = new DisplayData();
@@ -332,9 +332,9 @@ namespace Bureau
             muzzleFlash.counter = 2;
             displayList.Add(muzzleFlash);
 
-            target = addDisplayStaticObject("Target", new Vector2(-500, 700), .82f, 1, 1, "shootingRange");
-            target.isDisplayed = false;
-            displayList.Add(target);
+            crosshair = addDisplayStaticObject("Target", new Vector2(-500, 700), .82f, 1, 1, "shootingRange");
+            crosshair.isDisplayed = false;
+            displayList.Add(crosshair);
 
             hitsDisplay = addDisplayStaticObject("Hits", new Vector2(340, 340), .82f, 1, 1, "shootingRange");
             hitsDisplay.isDisplayed = false;
@@ -375,9 +375,9 @@ namespace Bureau
             muzzleFlash.counter = 2;
             displayList.Add(muzzleFlash);
 
-            target = addDisplayStaticObject("Target", new Vector2(-500, 700), .82f, 1, 1, "shootingRange");
-            target.isDisplayed = false;
-            displayList.Add(target);
+            crosshair = addDisplayStaticObject("Target", new Vector2(-500, 700), .82f, 1, 1, "shootingRange");
+            crosshair.isDisplayed = false;
+            displayList.Add(crosshair);
 
             hitsDisplay = addDisplayStaticObject("Hits", new Vector2(340, 340), .82f, 1, 1, "shootingRange");
             hitsDisplay.isDisplayed = false;
@@ -419,9 +419,9 @@ namespace Bureau
             muzzleFlash.counter = 2;
             displayList.Add(muzzleFlash);
 
-            target = addDisplayStaticObject("Target", new Vector2(-500, 700), .82f, 1, 1, "shootingRange");
-            target.isDisplayed = false;
-            displayList.Add(target);
+            crosshair = addDisplayStaticObject("Target", new Vector2(-500, 700), .82f, 1, 1, "shootingRange");
+            crosshair.isDisplayed = false;
+            displayList.Add(crosshair);
 
             targetA = new DisplayData();
             targetA = addDisplayStaticObject("WireShot1", new Vector2(244, 254), .81f, 1f, 1, "hotelBarrel");
@@ -454,9 +454,9 @@ namespace Bureau
             muzzleFlash.counter = 2;
             displayList.Add(muzzleFlash);
 
-            target = addDisplayStaticObject("Target", new Vector2(-500, 700), .82f, 1, 1, "shootingRange");
-            target.isDisplayed = false;
-            displayList.Add(target);
+            crosshair = addDisplayStaticObject("Target", new Vector2(-500, 700), .82f, 1, 1, "shootingRange");
+            crosshair.isDisplayed = false;
+            displayList.Add(crosshair);
         }
 
         /// <summary>
@@ -773,7 +773,7 @@ namespace Bureau
                             if (targetA.endFrame == targetA.currentFrame)
                             {
                                 shootingType = shootingTypesEnum.cursorLoop;
-                                target.isDisplayed = true;
+                                crosshair.isDisplayed = true;
                                 progressB = 0;
                             }
                         }
@@ -782,26 +782,26 @@ namespace Bureau
                             if (targetB.endFrame == targetB.currentFrame)
                             {
                                 shootingType = shootingTypesEnum.cursorLoop;
-                                target.isDisplayed = true;
+                                crosshair.isDisplayed = true;
                                 progressB = 0;
                             }
                         }
                         else if (myNavDataControl.isShooting == 3)
                         {
                             shootingType = shootingTypesEnum.cursorLoop;
-                            target.isDisplayed = true;
+                            crosshair.isDisplayed = true;
                             progressB = 0;
                         }
                         else if (myNavDataControl.isShooting == 4)
                         {
                             shootingType = shootingTypesEnum.cursorLoop;
-                            target.isDisplayed = true;
+                            crosshair.isDisplayed = true;
                             progressB = 0;
                         }
                         else if (myNavDataControl.isShooting == 5)
                         {
                             shootingType = shootingTypesEnum.cursorLoop;
-                            target.isDisplayed = true;
+                            crosshair.isDisplayed = true;
                             progressB = 0;
                         }
                     }
@@ -873,7 +873,7 @@ namespace Bureau
                     if (firedGun == false)
                         {
                             progressB += gameTime.ElapsedGameTime.TotalMilliseconds / messageTimeSlower.TotalMilliseconds;
-                            target.position = Vector2.SmoothStep(targetPositionStart, targetPositionGoal, (float)progressB);
+                            crosshair.position = Vector2.SmoothStep(targetPositionStart, targetPositionGoal, (float)progressB);
                             if (progressB > 1)
                                 updateCursor();
                         }
@@ -1264,7 +1264,7 @@ namespace Bureau
             {
                 progressC = 0;
                 shootingType = shootingTypesEnum.score;
-                target.isDisplayed = false;
+                crosshair.isDisplayed = false;
                 canFireGun = false;
                 if (myNavDataControl.isShooting == 4 || myNavDataControl.isShooting == 5)
                 {
@@ -1282,7 +1282,7 @@ namespace Bureau
             if (myNavDataControl.isShooting == 1)
             {
                 // The body box is baseA ±42.5 in X and ±32.5 in Y, matching the 85x65 target.
-                if (target.position.X >= baseA.X - 42.5f && target.position.X <= baseA.X + 42.5f && target.position.Y >= baseA.Y - 32.5f && target.position.Y <= baseA.Y + 32.5)
+                if (crosshair.position.X >= baseA.X - 42.5f && crosshair.position.X <= baseA.X + 42.5f && crosshair.position.Y >= baseA.Y - 32.5f && crosshair.position.Y <= baseA.Y + 32.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     bulletHits++;
@@ -1290,10 +1290,10 @@ namespace Bureau
                     {
                         progressB = 0;
                         shootingType = shootingTypesEnum.score;
-                        target.isDisplayed = false;
+                        crosshair.isDisplayed = false;
                     }
                 }
-                else if (target.position.X >= baseAHead.X - 30 && target.position.X <= baseAHead.X + 30 && target.position.Y >= baseAHead.Y - 22.5f && target.position.Y <= baseAHead.Y + 22.5)
+                else if (crosshair.position.X >= baseAHead.X - 30 && crosshair.position.X <= baseAHead.X + 30 && crosshair.position.Y >= baseAHead.Y - 22.5f && crosshair.position.Y <= baseAHead.Y + 22.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     if (headShots == 0)
@@ -1305,7 +1305,7 @@ namespace Bureau
             }
             else if (myNavDataControl.isShooting == 2)
             {
-                if (target.position.X >= baseA.X - 42.5f && target.position.X <= baseA.X + 42.5f && target.position.Y >= baseA.Y - 32.5f && target.position.Y <= baseA.Y + 32.5)
+                if (crosshair.position.X >= baseA.X - 42.5f && crosshair.position.X <= baseA.X + 42.5f && crosshair.position.Y >= baseA.Y - 32.5f && crosshair.position.Y <= baseA.Y + 32.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     bulletHits++;
@@ -1313,17 +1313,17 @@ namespace Bureau
                     {
                         progressB = 0;
                         shootingType = shootingTypesEnum.score;
-                        target.isDisplayed = false;
+                        crosshair.isDisplayed = false;
                     }
                 }
-                else if (target.position.X >= baseAHead.X - 30 && target.position.X <= baseAHead.X + 30 && target.position.Y >= baseAHead.Y - 22.5f && target.position.Y <= baseAHead.Y + 22.5)
+                else if (crosshair.position.X >= baseAHead.X - 30 && crosshair.position.X <= baseAHead.X + 30 && crosshair.position.Y >= baseAHead.Y - 22.5f && crosshair.position.Y <= baseAHead.Y + 22.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     if (headShots == 0)
                         playVoiceList.Add("PT2");
                     headShots++;
                 }
-                else if (target.position.X >= baseB.X - 42.5f && target.position.X <= baseB.X + 42.5f && target.position.Y >= baseB.Y - 32.5f && target.position.Y <= baseB.Y + 32.5)
+                else if (crosshair.position.X >= baseB.X - 42.5f && crosshair.position.X <= baseB.X + 42.5f && crosshair.position.Y >= baseB.Y - 32.5f && crosshair.position.Y <= baseB.Y + 32.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     bulletHitsB++;
@@ -1331,10 +1331,10 @@ namespace Bureau
                     {
                         progressB = 0;
                         shootingType = shootingTypesEnum.score;
-                        target.isDisplayed = false;
+                        crosshair.isDisplayed = false;
                     }
                 }
-                else if (target.position.X >= baseBHead.X - 30 && target.position.X <= baseBHead.X + 30 && target.position.Y >= baseBHead.Y - 22.5f && target.position.Y <= baseBHead.Y + 22.5)
+                else if (crosshair.position.X >= baseBHead.X - 30 && crosshair.position.X <= baseBHead.X + 30 && crosshair.position.Y >= baseBHead.Y - 22.5f && crosshair.position.Y <= baseBHead.Y + 22.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     if (headShotsB == 0)
@@ -1348,17 +1348,17 @@ namespace Bureau
             {
                 // The wire boxes are narrow, ±12.5 in X, or ±22.5 for the third. Hitting the third
                 // ends the round.
-                if (target.position.X >= baseA.X - 12.5f && target.position.X <= baseA.X + 12.5f && target.position.Y >= baseA.Y - 32.5 && target.position.Y <= baseA.Y + 32.5)
+                if (crosshair.position.X >= baseA.X - 12.5f && crosshair.position.X <= baseA.X + 12.5f && crosshair.position.Y >= baseA.Y - 32.5 && crosshair.position.Y <= baseA.Y + 32.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     targetA.isDisplayed = true;
                 }
-                else if (target.position.X >= baseB.X - 12.5f && target.position.X <= baseB.X + 12.5f && target.position.Y >= baseB.Y - 32.5 && target.position.Y <= baseB.Y + 32.5)
+                else if (crosshair.position.X >= baseB.X - 12.5f && crosshair.position.X <= baseB.X + 12.5f && crosshair.position.Y >= baseB.Y - 32.5 && crosshair.position.Y <= baseB.Y + 32.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     targetB.isDisplayed = true;
                 }
-                else if (target.position.X >= baseC.X - 22.5f && target.position.X <= baseC.X + 22.5f && target.position.Y >= baseC.Y - 32.5 && target.position.Y <= baseC.Y + 32.5)
+                else if (crosshair.position.X >= baseC.X - 22.5f && crosshair.position.X <= baseC.X + 22.5f && crosshair.position.Y >= baseC.Y - 32.5 && crosshair.position.Y <= baseC.Y + 32.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     targetC.isDisplayed = true;
@@ -1370,7 +1370,7 @@ namespace Bureau
             }
             else if (myNavDataControl.isShooting == 4)
             {
-                if (target.position.X >= baseA.X - 12.5f && target.position.X <= baseA.X + 12.5f && target.position.Y >= baseA.Y - 32.5 && target.position.Y <= baseA.Y + 32.5)
+                if (crosshair.position.X >= baseA.X - 12.5f && crosshair.position.X <= baseA.X + 12.5f && crosshair.position.Y >= baseA.Y - 32.5 && crosshair.position.Y <= baseA.Y + 32.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     targetA.isDisplayed = true;
@@ -1380,7 +1380,7 @@ namespace Bureau
             }
             else if (myNavDataControl.isShooting == 5)
             {
-                if (target.position.X >= baseA.X - 12.5f && target.position.X <= baseA.X + 12.5f && target.position.Y >= baseA.Y - 32.5 && target.position.Y <= baseA.Y + 32.5)
+                if (crosshair.position.X >= baseA.X - 12.5f && crosshair.position.X <= baseA.X + 12.5f && crosshair.position.Y >= baseA.Y - 32.5 && crosshair.position.Y <= baseA.Y + 32.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
                     targetA.isDisplayed = true;
@@ -1429,10 +1429,10 @@ namespace Bureau
                             DisplayData tempData = new DisplayData();
                             // The spark and bullet hole are offset so they line up with the
                             // crosshair image's centre.
-                            tempData = addDisplayAnimatedObject("SparkGunShot", new Vector2(target.position.X - 37, target.position.Y - 8), .802f, 1f, 1, "shootingRange", 0, 6);
+                            tempData = addDisplayAnimatedObject("SparkGunShot", new Vector2(crosshair.position.X - 37, crosshair.position.Y - 8), .802f, 1f, 1, "shootingRange", 0, 6);
                             displayList.Add(tempData);
                             tempData = new DisplayData();
-                            tempData = addDisplayStaticObject("BulletHole", new Vector2(target.position.X + 47, target.position.Y + 46), .801f, 1f, 1, "shootingRange");
+                            tempData = addDisplayStaticObject("BulletHole", new Vector2(crosshair.position.X + 47, crosshair.position.Y + 46), .801f, 1f, 1, "shootingRange");
                             displayList.Add(tempData);
                             checkForHit();
                         }

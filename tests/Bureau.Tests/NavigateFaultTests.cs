@@ -75,7 +75,7 @@ namespace Bureau.Tests
             nav.myNavDataControl.startNavScene("training");
             nav.myNavDataControl.isShooting = 2;
             Run(nav, 1);
-            DisplayData crosshair = harness.Get<DisplayData>("target", nav);
+            DisplayData crosshair = harness.Get<DisplayData>("crosshair", nav);
             crosshair.position = harness.Get<Vector2>("baseB", nav);
 
             for (int i = 0; i < 4; i++)
@@ -114,7 +114,7 @@ namespace Bureau.Tests
             nav.myNavDataControl.startNavScene("training");
             nav.myNavDataControl.isShooting = 2;
             Run(nav, 1);
-            harness.Get<DisplayData>("target", nav).position = harness.Get<Vector2>("baseBHead", nav);
+            harness.Get<DisplayData>("crosshair", nav).position = harness.Get<Vector2>("baseBHead", nav);
 
             Call(nav, "checkForHit");
             Call(nav, "checkForHit");
