@@ -96,8 +96,8 @@ namespace Bureau
 
         Vector2 targetPositionGoal = Vector2.Zero;
         Vector2 targetPositionStart = Vector2.Zero;
-        enum shootingTypesEnum { startup, KendallOnScreen, targetUp, cursorLoop, timeUp, score, scoreHits, scoreHead, complete }
-        shootingTypesEnum shootingType = shootingTypesEnum.startup;
+        enum shootingPhaseEnum { startup, KendallOnScreen, targetUp, cursorLoop, timeUp, score, scoreHits, scoreHead, complete }
+        shootingPhaseEnum shootingPhase = shootingPhaseEnum.startup;
 
         int bulletHits = 0;
         int headShots = 0;
@@ -236,7 +236,7 @@ namespace Bureau
         {
             displayList.Clear();
             displayText.Clear();
-            shootingType = shootingTypesEnum.startup;
+            shootingPhase = shootingPhaseEnum.startup;
             cursorData = new DisplayData();
             cursorData.baseImageName = "Pointer";
             cursorData.currentFrame = 0;
@@ -673,19 +673,19 @@ namespace Bureau
                     break;
 
             }
-            switch(shootingType)
+            switch(shootingPhase)
             {
                 // Picks the target centres (base*) and head zones for each game. It also sets the
                 // time limit, from 5000 to 20000 ms, and zeroes all timers before the minigame
                 // starts.
-                case shootingTypesEnum.startup:
+                case shootingPhaseEnum.startup:
                     if (myNavDataControl.isShooting == 1)//kendall -stairway
                     {
                         baseA = new Vector2(597.5f, 287.5f);
                         baseAHead = new Vector2(595, 222.5f);
                         addShootingData1();
                         cursorData.isDisplayed = false;
-                        shootingType = shootingTypesEnum.KendallOnScreen;
+                        shootingPhase = shootingPhaseEnum.KendallOnScreen;
                         targetPositionGoal = new Vector2(765, 250);
                         timerMain = TimeSpan.FromMilliseconds(10000);
                         progressC = 0;
@@ -703,7 +703,7 @@ namespace Bureau
                         baseBHead = new Vector2(767, 260.5f);//targetX x 20  targetY+ 2.5   width 60   height 45 
                         addShootingData2();
                         cursorData.isDisplayed = false;
-                        shootingType = shootingTypesEnum.KendallOnScreen;
+                        shootingPhase = shootingPhaseEnum.KendallOnScreen;
                         targetPositionGoal = new Vector2(765, 250);
                         timerMain = TimeSpan.FromMilliseconds(20000);
                         progressC = 0;
@@ -717,7 +717,7 @@ namespace Bureau
                         baseC = new Vector2(935, 224f);
                         addShootingData3();
                         cursorData.isDisplayed = false;
-                        shootingType = shootingTypesEnum.KendallOnScreen;
+                        shootingPhase = shootingPhaseEnum.KendallOnScreen;
                         targetPositionGoal = new Vector2(765, 250);
                         timerMain = TimeSpan.FromMilliseconds(11000);
                         progressC = 0;
@@ -729,7 +729,7 @@ namespace Bureau
                         baseA = new Vector2(537.5f,120f);
                         addShootingData4();
                         cursorData.isDisplayed = false;
-                        shootingType = shootingTypesEnum.KendallOnScreen;
+                        shootingPhase = shootingPhaseEnum.KendallOnScreen;
                         targetPositionGoal = new Vector2(537, 130);
                         timerMain = TimeSpan.FromMilliseconds(5000);
                         progressC = 0;
@@ -741,7 +741,7 @@ namespace Bureau
                         baseA = new Vector2(190.5f, 400);
                         addShootingData4();
                         cursorData.isDisplayed = false;
-                        shootingType = shootingTypesEnum.KendallOnScreen;
+                        shootingPhase = shootingPhaseEnum.KendallOnScreen;
                         targetPositionGoal = new Vector2(200, 330);
                         timerMain = TimeSpan.FromMilliseconds(5000);
                         progressC = 0;
@@ -749,7 +749,7 @@ namespace Bureau
                         progressA = 0;
                     }
                     break;
-                case shootingTypesEnum.KendallOnScreen:
+                case shootingPhaseEnum.KendallOnScreen:
                     // The gun waits until the intro video finishes.
                     if (myNavDataControl.currentDisplayState == NavDataControl.currentDisplayStateEnum.videoComplete)
                     {
@@ -758,10 +758,10 @@ namespace Bureau
                         // SmoothStep only approaches 0, so the gun snaps to 0 once it is within 5
                         // px.
                         if (kendallGun.position.X > -5)
-                        { kendallGun.position.X = 0; shootingType = shootingTypesEnum.targetUp; canFireGun = true; }
+                        { kendallGun.position.X = 0; shootingPhase = shootingPhaseEnum.targetUp; canFireGun = true; }
                     }
                     break;
-                case shootingTypesEnum.targetUp:
+                case shootingPhaseEnum.targetUp:
                     // Frames step once per 50 ms of messageTimeSpan rather than every Update.
                     progressA += gameTime.ElapsedGameTime.TotalMilliseconds / messageTimeSpan.TotalMilliseconds;
                     if (progressA > 1)
@@ -772,7 +772,7 @@ namespace Bureau
                         {
                             if (targetA.endFrame == targetA.currentFrame)
                             {
-                                shootingType = shootingTypesEnum.cursorLoop;
+                                shootingPhase = shootingPhaseEnum.cursorLoop;
                                 crosshair.isDisplayed = true;
                                 progressB = 0;
                             }
@@ -781,26 +781,26 @@ namespace Bureau
                         {
                             if (targetB.endFrame == targetB.currentFrame)
                             {
-                                shootingType = shootingTypesEnum.cursorLoop;
+                                shootingPhase = shootingPhaseEnum.cursorLoop;
                                 crosshair.isDisplayed = true;
                                 progressB = 0;
                             }
                         }
                         else if (myNavDataControl.isShooting == 3)
                         {
-                            shootingType = shootingTypesEnum.cursorLoop;
+                            shootingPhase = shootingPhaseEnum.cursorLoop;
                             crosshair.isDisplayed = true;
                             progressB = 0;
                         }
                         else if (myNavDataControl.isShooting == 4)
                         {
-                            shootingType = shootingTypesEnum.cursorLoop;
+                            shootingPhase = shootingPhaseEnum.cursorLoop;
                             crosshair.isDisplayed = true;
                             progressB = 0;
                         }
                         else if (myNavDataControl.isShooting == 5)
                         {
-                            shootingType = shootingTypesEnum.cursorLoop;
+                            shootingPhase = shootingPhaseEnum.cursorLoop;
                             crosshair.isDisplayed = true;
                             progressB = 0;
                         }
@@ -838,7 +838,7 @@ namespace Bureau
                     }
                     break;
 
-                case shootingTypesEnum.cursorLoop:
+                case shootingPhaseEnum.cursorLoop:
                     if (muzzleFlash.isDisplayed)
                     {
                         // While the flash shows, the gun scales up by 0.025 as recoil. It keeps
@@ -881,7 +881,7 @@ namespace Bureau
                         { targetPositionGoal.Y -= (getRandom(200) + 20); firedGun = false; }
 
                     break;
-                case shootingTypesEnum.score:
+                case shootingPhaseEnum.score:
                     muzzleFlash.isDisplayed = false;
                     // Game 3 stores its outcome as a story flag: success only if the third wire
                     // was hit.
@@ -903,7 +903,7 @@ namespace Bureau
                         headShotsDisplay.isDisplayed = true;
                     if (progressB > 1)
                     {
-                        shootingType = shootingTypesEnum.scoreHits;
+                        shootingPhase = shootingPhaseEnum.scoreHits;
                         progressB = 0;
                         // Flags are set once, when the slide-in finishes. Any head shot, or an
                         // unhit target in game 2, counts as a fail for later scenes.
@@ -938,7 +938,7 @@ namespace Bureau
                 // Ticks the shown hit count up one step per messageTimeSlower period, capped at
                 // "4+". It finishes A before B, then moves on to head shots, or straight to
                 // lowering the target.
-                case shootingTypesEnum.scoreHits:
+                case shootingPhaseEnum.scoreHits:
                     progressB += gameTime.ElapsedGameTime.TotalMilliseconds / messageTimeSlower.TotalMilliseconds;
                     if (progressB > 1)
                     {
@@ -975,7 +975,7 @@ namespace Bureau
                                 else
                                 {
                                     if (headShots != 0 || headShotsB != 0)
-                                    { bulletHits = 0; bulletHitsB = 0;shootingType = shootingTypesEnum.scoreHead; }
+                                    { bulletHits = 0; bulletHitsB = 0;shootingPhase = shootingPhaseEnum.scoreHead; }
                                     else
                                     {
                                         eraseBullets();
@@ -984,7 +984,7 @@ namespace Bureau
                                         // Reversing to frame 0 plays the pop-up backward so the
                                         // target drops.
                                         targetA.endFrame = 0;
-                                        shootingType = shootingTypesEnum.timeUp;
+                                        shootingPhase = shootingPhaseEnum.timeUp;
                                         bulletHits = 0;
                                         bulletHitsB = 0;                                 
                                     }
@@ -995,7 +995,7 @@ namespace Bureau
                         progressB = 0;
                     }
                     break;
-                case shootingTypesEnum.timeUp:
+                case shootingPhaseEnum.timeUp:
                     progressA += gameTime.ElapsedGameTime.TotalMilliseconds / messageTimeSpan.TotalMilliseconds;
                     if (progressA > 1)
                     {
@@ -1006,14 +1006,14 @@ namespace Bureau
                         if (targetA.endFrame == targetA.currentFrame)
                         {
                             targetA.isDisplayed = false;
-                            shootingType = shootingTypesEnum.complete;
+                            shootingPhase = shootingPhaseEnum.complete;
                             displayList.Clear();
                             myNavDataControl.endShooting();
                         }
 
                     }
                     break;
-                case shootingTypesEnum.scoreHead:
+                case shootingPhaseEnum.scoreHead:
                     progressB += gameTime.ElapsedGameTime.TotalMilliseconds / messageTimeSlower.TotalMilliseconds;
                     if (progressB > 1)
                     {
@@ -1053,7 +1053,7 @@ namespace Bureau
                                 playSimpleSFX.Add("TargetPopUp");
                                 targetA.animationFlipped = true;
                                 targetA.endFrame = 0;
-                                shootingType = shootingTypesEnum.timeUp;
+                                shootingPhase = shootingPhaseEnum.timeUp;
                                 headShots = 0;
                                 headShotsB = 0;
                             }
@@ -1132,7 +1132,7 @@ namespace Bureau
                     }
                     else if (myNavDataControl.isShooting != -1)//process the shooting game.
                     {
-                        shootingType = shootingTypesEnum.startup;
+                        shootingPhase = shootingPhaseEnum.startup;
                     }
                     break;
 
@@ -1263,7 +1263,7 @@ namespace Bureau
             if (progressC > 1)
             {
                 progressC = 0;
-                shootingType = shootingTypesEnum.score;
+                shootingPhase = shootingPhaseEnum.score;
                 crosshair.isDisplayed = false;
                 canFireGun = false;
                 if (myNavDataControl.isShooting == 4 || myNavDataControl.isShooting == 5)
@@ -1289,7 +1289,7 @@ namespace Bureau
                     if (bulletHits > 3)
                     {
                         progressB = 0;
-                        shootingType = shootingTypesEnum.score;
+                        shootingPhase = shootingPhaseEnum.score;
                         crosshair.isDisplayed = false;
                     }
                 }
@@ -1312,7 +1312,7 @@ namespace Bureau
                     if (bulletHits > 3)
                     {
                         progressB = 0;
-                        shootingType = shootingTypesEnum.score;
+                        shootingPhase = shootingPhaseEnum.score;
                         crosshair.isDisplayed = false;
                     }
                 }
@@ -1330,7 +1330,7 @@ namespace Bureau
                     if (bulletHitsB > 3)
                     {
                         progressB = 0;
-                        shootingType = shootingTypesEnum.score;
+                        shootingPhase = shootingPhaseEnum.score;
                         crosshair.isDisplayed = false;
                     }
                 }
@@ -1363,7 +1363,7 @@ namespace Bureau
                     playSimpleSFX.Add("bulletWoodImpact");
                     targetC.isDisplayed = true;
                     progressB = 0;
-                    shootingType = shootingTypesEnum.score;
+                    shootingPhase = shootingPhaseEnum.score;
                 }
                 else
                     playSimpleSFX.Add("Ricochet");
@@ -1402,7 +1402,7 @@ namespace Bureau
                 if (myNavDataControl.isShooting != -1)
                 {
                     ShootingGameLoop(gameTime);
-                    if (shootingType == shootingTypesEnum.cursorLoop)
+                    if (shootingPhase == shootingPhaseEnum.cursorLoop)
                         checkTimer(gameTime);
                     if (myGamePad.rightTrigger > .1f && rightTriggerReleased && canFireGun)
                     {
@@ -1441,7 +1441,7 @@ namespace Bureau
                     else if( myGamePad.rightTrigger < .1f)
                     {
                         rightTriggerReleased = true;
-                        if (shootingType == shootingTypesEnum.cursorLoop)
+                        if (shootingPhase == shootingPhaseEnum.cursorLoop)
                             canFireGun = true;
                     }
                 }

@@ -61,7 +61,7 @@ namespace Bureau.Tests
 
             Run(nav, 130);
 
-            Assert.Equal("cursorLoop", harness.Get<object>("shootingType", nav).ToString());
+            Assert.Equal("cursorLoop", harness.Get<object>("shootingPhase", nav).ToString());
             List<DisplayData> shown = harness.Get<List<DisplayData>>("displayList", nav);
             string[] statics = { "Pointer", "MagGlassEmpty", "Bonus", "KendallGun", "MuzzleFlare", "Target", "Hits" };
             Assert.All(shown.Where(d => statics.Contains(d.baseImageName)), d => Assert.Equal(0, d.currentFrame));
@@ -81,7 +81,7 @@ namespace Bureau.Tests
             for (int i = 0; i < 4; i++)
                 Call(nav, "checkForHit");
 
-            Assert.Equal("score", harness.Get<object>("shootingType", nav).ToString());
+            Assert.Equal("score", harness.Get<object>("shootingPhase", nav).ToString());
             Assert.False(crosshair.isDisplayed);
         }
 

@@ -214,7 +214,7 @@ namespace Bureau.Tests
             {
                 int game = nav.isShooting;
                 // Holly is spared; the goon's fuel tank is shot once, then he is left to run in.
-                if (State(navGC, "shootingType") != "cursorLoop" || game == 4 || (game == 5 && goonShots > 0)) { Step(2); return; }
+                if (State(navGC, "shootingPhase") != "cursorLoop" || game == 4 || (game == 5 && goonShots > 0)) { Step(2); return; }
                 Vector2 t = Get<DisplayData>(navGC, "crosshair").position;
                 Func<string, float, float, bool> on = (b, w, ht) => Math.Abs(t.X - Get<Vector2>(navGC, b).X) < w && Math.Abs(t.Y - Get<Vector2>(navGC, b).Y) < ht;
                 // The barrel wires go in order A, B, C: the crosshair moves on to a wire once the one before is cut.
