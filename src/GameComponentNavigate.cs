@@ -99,8 +99,8 @@ namespace Bureau
         enum shootingPhaseEnum { startup, KendallOnScreen, targetUp, cursorLoop, timeUp, score, scoreHits, scoreHead, complete }
         shootingPhaseEnum shootingPhase = shootingPhaseEnum.startup;
 
-        int bulletHits = 0;
-        int headShots = 0;
+        int bulletHitsA = 0;
+        int headShotsA = 0;
 
         int bulletHitsB = 0;
         int headShotsB = 0;
@@ -531,7 +531,7 @@ namespace Bureau
                     checkLengths();
                     targetPositionStart = targetPositionGoal;
                     // Game 2 aims at whichever target has fewer body hits; a tie goes to A.
-                    if (bulletHits <= bulletHitsB)
+                    if (bulletHitsA <= bulletHitsB)
                     {
                         if (targetPositionGoal.X < baseA.X)
                             x = baseA.X + getRandom(xLength);
@@ -897,9 +897,9 @@ namespace Bureau
                     kendallGun.position = Vector2.SmoothStep(new Vector2(0, 0), new Vector2(-500, 0), (float)progressB);
                     hitsDisplay.position = Vector2.SmoothStep(new Vector2(-500, 340), new Vector2(340, 340), (float)progressB);
                     headShotsDisplay.position = Vector2.SmoothStep(new Vector2(-500, 250), new Vector2(200, 250), (float)progressB);
-                    if (bulletHits > 0)
+                    if (bulletHitsA > 0)
                         hitsDisplay.isDisplayed = true;
-                    if (headShots > 0 || headShotsB > 0)
+                    if (headShotsA > 0 || headShotsB > 0)
                         headShotsDisplay.isDisplayed = true;
                     if (progressB > 1)
                     {
@@ -909,17 +909,17 @@ namespace Bureau
                         // unhit target in game 2, counts as a fail for later scenes.
                         if (myNavDataControl.isShooting == 1 || myNavDataControl.isShooting == 2)
                         {
-                            if (headShots != 0 || headShotsB != 0)
+                            if (headShotsA != 0 || headShotsB != 0)
                                 saveData.addVariables("HeadShotFail");
                         }
                         if (myNavDataControl.isShooting == 1)
                         {
-                            if (bulletHits == 0)
+                            if (bulletHitsA == 0)
                                 saveData.addVariables("AllTargetFail");
                         }
                         else if (myNavDataControl.isShooting == 2)
                         {
-                            if (bulletHits == 0)
+                            if (bulletHitsA == 0)
                                 saveData.addVariables("AllTargetFail");
                             else if (bulletHitsB == 0)
                                 saveData.addVariables("AllTargetFail");
@@ -942,20 +942,20 @@ namespace Bureau
                     progressB += gameTime.ElapsedGameTime.TotalMilliseconds / messageTimeSlower.TotalMilliseconds;
                     if (progressB > 1)
                     {
-                        if (hitsDisplayScore.isDisplayed == false && bulletHits > 0)
+                        if (hitsDisplayScore.isDisplayed == false && bulletHitsA > 0)
                         {
                             hitsDisplayScore.isDisplayed = true;
                             hitsDisplayScore.baseImageName = "1";
                         }
                         else
                         {
-                            if (hitsDisplayScore.baseImageName == "1" && bulletHits > 1)
+                            if (hitsDisplayScore.baseImageName == "1" && bulletHitsA > 1)
                                 hitsDisplayScore.baseImageName = "2";
-                            else if (hitsDisplayScore.baseImageName == "2" && bulletHits > 2)
+                            else if (hitsDisplayScore.baseImageName == "2" && bulletHitsA > 2)
                                 hitsDisplayScore.baseImageName = "3";
-                            else if (hitsDisplayScore.baseImageName == "3" && bulletHits > 3)
+                            else if (hitsDisplayScore.baseImageName == "3" && bulletHitsA > 3)
                                 hitsDisplayScore.baseImageName = "4";
-                            else if (hitsDisplayScore.baseImageName == "4" && bulletHits > 4)
+                            else if (hitsDisplayScore.baseImageName == "4" && bulletHitsA > 4)
                                 hitsDisplayScore.baseImageName = "4+";
                             else
                             {
@@ -974,8 +974,8 @@ namespace Bureau
                                     hitsDisplayScoreB.baseImageName = "4+";
                                 else
                                 {
-                                    if (headShots != 0 || headShotsB != 0)
-                                    { bulletHits = 0; bulletHitsB = 0;shootingPhase = shootingPhaseEnum.scoreHead; }
+                                    if (headShotsA != 0 || headShotsB != 0)
+                                    { bulletHitsA = 0; bulletHitsB = 0;shootingPhase = shootingPhaseEnum.scoreHead; }
                                     else
                                     {
                                         eraseBullets();
@@ -985,7 +985,7 @@ namespace Bureau
                                         // target drops.
                                         targetA.endFrame = 0;
                                         shootingPhase = shootingPhaseEnum.timeUp;
-                                        bulletHits = 0;
+                                        bulletHitsA = 0;
                                         bulletHitsB = 0;                                 
                                     }
                                 }
@@ -1019,20 +1019,20 @@ namespace Bureau
                     {
                         // Only reached when there was a head shot. Target A's count is shown
                         // first, then target B's.
-                        if (headShotsDisplayScore.isDisplayed == false && headShots > 0)
+                        if (headShotsDisplayScore.isDisplayed == false && headShotsA > 0)
                         {
                             headShotsDisplayScore.isDisplayed = true;
                             headShotsDisplayScore.baseImageName = "1";
                         }
                         else
                         {
-                            if (headShotsDisplayScore.baseImageName == "1" && headShots > 1)
+                            if (headShotsDisplayScore.baseImageName == "1" && headShotsA > 1)
                                 headShotsDisplayScore.baseImageName = "2";
-                            else if (headShotsDisplayScore.baseImageName == "2" && headShots > 2)
+                            else if (headShotsDisplayScore.baseImageName == "2" && headShotsA > 2)
                                 headShotsDisplayScore.baseImageName = "3";
-                            else if (headShotsDisplayScore.baseImageName == "3" && headShots > 3)
+                            else if (headShotsDisplayScore.baseImageName == "3" && headShotsA > 3)
                                 headShotsDisplayScore.baseImageName = "4";
-                            else if (headShotsDisplayScore.baseImageName == "4" && headShots > 4)
+                            else if (headShotsDisplayScore.baseImageName == "4" && headShotsA > 4)
                                 headShotsDisplayScore.baseImageName = "4+";
                             else if (headShotsDisplayScoreB.isDisplayed == false && headShotsB > 0)
                             {
@@ -1054,7 +1054,7 @@ namespace Bureau
                                 targetA.animationFlipped = true;
                                 targetA.endFrame = 0;
                                 shootingPhase = shootingPhaseEnum.timeUp;
-                                headShots = 0;
+                                headShotsA = 0;
                                 headShotsB = 0;
                             }
                         }
@@ -1285,8 +1285,8 @@ namespace Bureau
                 if (crosshair.position.X >= baseA.X - 42.5f && crosshair.position.X <= baseA.X + 42.5f && crosshair.position.Y >= baseA.Y - 32.5f && crosshair.position.Y <= baseA.Y + 32.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
-                    bulletHits++;
-                    if (bulletHits > 3)
+                    bulletHitsA++;
+                    if (bulletHitsA > 3)
                     {
                         progressB = 0;
                         shootingPhase = shootingPhaseEnum.score;
@@ -1296,9 +1296,9 @@ namespace Bureau
                 else if (crosshair.position.X >= baseAHead.X - 30 && crosshair.position.X <= baseAHead.X + 30 && crosshair.position.Y >= baseAHead.Y - 22.5f && crosshair.position.Y <= baseAHead.Y + 22.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
-                    if (headShots == 0)
+                    if (headShotsA == 0)
                         playVoiceList.Add("PT2");
-                    headShots++;
+                    headShotsA++;
                 }
                 else
                     playSimpleSFX.Add("Ricochet");
@@ -1308,8 +1308,8 @@ namespace Bureau
                 if (crosshair.position.X >= baseA.X - 42.5f && crosshair.position.X <= baseA.X + 42.5f && crosshair.position.Y >= baseA.Y - 32.5f && crosshair.position.Y <= baseA.Y + 32.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
-                    bulletHits++;
-                    if (bulletHits > 3)
+                    bulletHitsA++;
+                    if (bulletHitsA > 3)
                     {
                         progressB = 0;
                         shootingPhase = shootingPhaseEnum.score;
@@ -1319,9 +1319,9 @@ namespace Bureau
                 else if (crosshair.position.X >= baseAHead.X - 30 && crosshair.position.X <= baseAHead.X + 30 && crosshair.position.Y >= baseAHead.Y - 22.5f && crosshair.position.Y <= baseAHead.Y + 22.5)
                 {
                     playSimpleSFX.Add("bulletWoodImpact");
-                    if (headShots == 0)
+                    if (headShotsA == 0)
                         playVoiceList.Add("PT2");
-                    headShots++;
+                    headShotsA++;
                 }
                 else if (crosshair.position.X >= baseB.X - 42.5f && crosshair.position.X <= baseB.X + 42.5f && crosshair.position.Y >= baseB.Y - 32.5f && crosshair.position.Y <= baseB.Y + 32.5)
                 {
