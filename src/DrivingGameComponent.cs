@@ -322,12 +322,11 @@ namespace Bureau
 
         public void addMapAvailableUI(string name, List<string> active, string currentLocation)
         {
-            DisplayData newData = new DisplayData();
+            DisplayData newData;
             // The current location gets the player marker instead of the select circle, even when
             // it is in the active list.
             if (name == currentLocation)
             {
-                newData = new DisplayData();
                 newData = addDisplayStaticObject("Player", getMap2Vector(name), 0.652f, 0.8f, 1, "drivingXbox");
                 newData.position.X += 2;
                 newData.position.Y += 2;
@@ -340,13 +339,11 @@ namespace Bureau
                 {
                     if (s == name)
                     {
-                        newData = new DisplayData();
                         // Depth .6521 puts the pulsing circle just above the location marker at
                         // .652. Both sit above the place labels at .651 and the map at .65.
                         newData = addDisplayStaticObject("MapSelectCircle", getMap2Vector(name), 0.6521f, 1f, 1, "drivingXbox");
                         newData.origin = new Vector2(17, 17);
                         displayList.Add(newData);
-                        newData = new DisplayData();
                         newData = addDisplayStaticObject("Location", getMap2Vector(name), 0.652f, 1f, 1, "drivingXbox");
                         newData.origin = new Vector2(15, 15);
                         displayList.Add(newData);
@@ -363,15 +360,12 @@ namespace Bureau
             displayText.Clear();
             mapList.Clear();
             isActive = true;
-            DisplayData newData = new DisplayData();
-            newData = addDisplayStaticObject("Map1", new Vector2(0, 0), 0.65f, 1f, 1, "drivingXbox");
+            DisplayData newData = addDisplayStaticObject("Map1", new Vector2(0, 0), 0.65f, 1f, 1, "drivingXbox");
             displayList.Add(newData);
-            newData = new DisplayData();
             newData = addDisplayStaticObject("MapSelectCircle", new Vector2(-17 + 686, -18 + 560), 0.651f, 1f, 1, "drivingXbox");
             newData.origin = new Vector2(17, 17);
             displayList.Add(newData);
 
-            cursor = new DisplayData();
             cursor = addDisplayStaticObject("MapArrowOff", new Vector2(640, 300), 0.66f, 1f, 1, "drivingXbox");
             displayList.Add(cursor);
 
@@ -419,12 +413,10 @@ namespace Bureau
             }
             currentLocation = _currentLocation;
             isActive = true;
-            DisplayData newData = new DisplayData();
-            newData = addDisplayStaticObject("Map2", new Vector2(0, 0), 0.65f, 1f, 1, "drivingXbox");
+            DisplayData newData = addDisplayStaticObject("Map2", new Vector2(0, 0), 0.65f, 1f, 1, "drivingXbox");
             displayList.Add(newData);
 
 
-            newData = new DisplayData();
             newData = addDisplayStaticObject("MapFBI", new Vector2(521, 285), 0.651f, 1f, 1, "drivingXbox");
             displayList.Add(newData);
             addMapAvailableUI("FBI", active, currentLocation);
@@ -432,7 +424,6 @@ namespace Bureau
 
             if (saveData.checkForVariable("HollyActive"))
             {
-                newData = new DisplayData();
                 newData = addDisplayStaticObject("MapHolly", new Vector2(228, 164), 0.651f, 1f, 1, "drivingXbox");
                 displayList.Add(newData);
                 addMapAvailableUI("Holly", active, currentLocation);
@@ -441,11 +432,9 @@ namespace Bureau
 
             if (saveData.checkForVariable("MooreActive"))
             {
-                newData = new DisplayData();
                 newData = addDisplayStaticObject("MapJail", new Vector2(564, 340), 0.651f, 1f, 1, "drivingXbox");
                 displayList.Add(newData);
                 addMapAvailableUI("Jail", active, currentLocation);
-                newData = new DisplayData();
                 newData = addDisplayStaticObject("MapMoore", new Vector2(422, 580), 0.651f, 1f, 1, "drivingXbox");
                 displayList.Add(newData);
                 addMapAvailableUI("Moore", active, currentLocation);
@@ -454,13 +443,11 @@ namespace Bureau
                 addMapData("Moore", isActiveInList("Moore", active), new Vector2(422, 580), new Vector2(422 + 280, 580 + 38), "Traveling to Moore's apartment in Daly City...", -1);
             }
 
-            newData = new DisplayData();
             newData = addDisplayStaticObject("MapKendall", new Vector2(352, 94), 0.651f, 1f, 1, "drivingXbox");
             displayList.Add(newData);
 
             addMapAvailableUI("Kendall", active, currentLocation);
 
-            newData = new DisplayData();
             newData = addDisplayStaticObject("MapWarehouse", new Vector2(600, 483), 0.651f, 1f, 1, "drivingXbox");
             displayList.Add(newData);
 
@@ -468,14 +455,12 @@ namespace Bureau
 
             if (saveData.checkForVariable("HAClinicActive"))
             {
-                newData = new DisplayData();
                 newData = addDisplayStaticObject("MapClinic", new Vector2(247, 374), 0.651f, 1f, 1, "drivingXbox");
                 displayList.Add(newData);
                 addMapAvailableUI("Clinic", active, currentLocation);
                 addMapData("Clinic", isActiveInList("Clinic", active), new Vector2(247, 374), new Vector2(247 + 280, 374 + 62), "Traveling to clinic to check out Williams' story...", -1);
             }
 
-            cursor = new DisplayData();
             cursor = addDisplayStaticObject("MapArrowOff", new Vector2(640, 300), 0.66f, 1f, 1, "drivingXbox");
             displayList.Add(cursor);
             // With all three flags set, the warehouse box is still added but cannot be selected.

@@ -326,7 +326,6 @@ namespace Bureau
             targetA.isDisplayed = false;
             displayList.Add(targetA);
 
-            muzzleFlash = new DisplayData();
             muzzleFlash = addDisplayStaticObject("MuzzleFlare", new Vector2(305, 150), .84f, 1f, 1, "shootingRange");
             muzzleFlash.isDisplayed = false;
             muzzleFlash.counter = 2;
@@ -369,7 +368,6 @@ namespace Bureau
             targetB.isDisplayed = false;
             displayList.Add(targetB);
 
-            muzzleFlash = new DisplayData();
             muzzleFlash = addDisplayStaticObject("MuzzleFlare", new Vector2(305, 150), .84f, 1f, 1, "shootingRange");
             muzzleFlash.isDisplayed = false;
             muzzleFlash.counter = 2;
@@ -413,7 +411,6 @@ namespace Bureau
             kendallGun = addDisplayStaticObject("KendallGunBarrel", new Vector2(-500, 0), 0.85f, 1, 1, "hotelBarrel");
             displayList.Add(kendallGun);
 
-            muzzleFlash = new DisplayData();
             muzzleFlash = addDisplayStaticObject("MuzzleFlare", new Vector2(155, 80), .84f, 1f, 1, "shootingRange");
             muzzleFlash.isDisplayed = false;
             muzzleFlash.counter = 2;
@@ -423,17 +420,14 @@ namespace Bureau
             crosshair.isDisplayed = false;
             displayList.Add(crosshair);
 
-            targetA = new DisplayData();
             targetA = addDisplayStaticObject("WireShot1", new Vector2(244, 254), .81f, 1f, 1, "hotelBarrel");
             targetA.isDisplayed = false;
             displayList.Add(targetA);
 
-            targetB = new DisplayData();
             targetB = addDisplayStaticObject("WireShot2", new Vector2(574, 231), .81f, 1f, 1, "hotelBarrel");
             targetB.isDisplayed = false;
             displayList.Add(targetB);
 
-            targetC = new DisplayData();
             targetC = addDisplayStaticObject("WireShot3", new Vector2(942, 241), .81f, 1f, 1, "hotelBarrel");
             targetC.isDisplayed = false;
             displayList.Add(targetC);
@@ -448,7 +442,6 @@ namespace Bureau
             kendallGun = addDisplayStaticObject("KendallGunBarrel", new Vector2(-500, 0), 0.85f, 1, 1, "hotelBarrel");
             displayList.Add(kendallGun);
 
-            muzzleFlash = new DisplayData();
             muzzleFlash = addDisplayStaticObject("MuzzleFlare", new Vector2(155, 80), .84f, 1f, 1, "shootingRange");
             muzzleFlash.isDisplayed = false;
             muzzleFlash.counter = 2;
@@ -1426,12 +1419,10 @@ namespace Bureau
                             muzzleFlash.currentCounter = 0;
                             canFireGun = false;
                             firedGun = true;
-                            DisplayData tempData = new DisplayData();
                             // The spark and bullet hole are offset so they line up with the
                             // crosshair image's centre.
-                            tempData = addDisplayAnimatedObject("SparkGunShot", new Vector2(crosshair.position.X - 37, crosshair.position.Y - 8), .802f, 1f, 1, "shootingRange", 0, 6);
+                            DisplayData tempData = addDisplayAnimatedObject("SparkGunShot", new Vector2(crosshair.position.X - 37, crosshair.position.Y - 8), .802f, 1f, 1, "shootingRange", 0, 6);
                             displayList.Add(tempData);
-                            tempData = new DisplayData();
                             tempData = addDisplayStaticObject("BulletHole", new Vector2(crosshair.position.X + 47, crosshair.position.Y + 46), .801f, 1f, 1, "shootingRange");
                             displayList.Add(tempData);
                             checkForHit();

@@ -510,8 +510,7 @@ namespace Bureau
             {
                 if(x.mazeId== id) return x;
             }
-            mazeStaticData y = new mazeStaticData();
-            return y;
+            return new mazeStaticData();
         }
         private int getVideoIdbyName(string name)
         {
@@ -526,13 +525,12 @@ namespace Bureau
         /// </summary>
         public int getVideoId(string name)
         {
-            int z = -1;
             foreach (RefDumpClass.VideoData x in myRefData.myDumpList)
             {
                 if (x.refName == name) return x.refId;
             }
             Console.WriteLine("!!!Error - Not found video file " + name);
-            return z;
+            return -1;
         }
     }
 }

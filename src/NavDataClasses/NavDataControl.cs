@@ -116,8 +116,7 @@ namespace Bureau.NavDataClasses
             foreach (NavData nd in currentData)
                 if (nd.sceneId == id)
                     return nd;
-            NavData temp = new NavData();
-            return temp;
+            return new NavData();
         }
 
         /// <summary>
