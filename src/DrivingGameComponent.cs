@@ -11,7 +11,7 @@ using Microsoft.Xna.Framework.Storage;
 
 namespace Bureau
 {
-    public class DrivingGameComponent : Microsoft.Xna.Framework.DrawableGameComponent
+    public class DrivingGameComponent : DrawableGameComponent
     {
         SpriteBatch spriteBatch;
         GraphicsDevice device;
