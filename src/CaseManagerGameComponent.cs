@@ -77,8 +77,8 @@ namespace Bureau
         SpriteBatch spriteBatch;
         GraphicsDevice device;
 
-        public System.Collections.Generic.List<string> playSimpleSFX = new System.Collections.Generic.List<string>();
-        public System.Collections.Generic.List<string> playVoiceList = new System.Collections.Generic.List<string>();
+        public List<string> playSimpleSFX = new List<string>();
+        public List<string> playVoiceList = new List<string>();
         public bool isConversationExit = false;
         public bool isInterviewExit = false;
         public bool isLocationExit = false;
@@ -151,11 +151,11 @@ namespace Bureau
 
         #region variables
 
-        System.Collections.Generic.List<DisplayData> displayList = new System.Collections.Generic.List<DisplayData>();
-        System.Collections.Generic.List<DisplayText> displayText = new System.Collections.Generic.List<DisplayText>();
+        List<DisplayData> displayList = new List<DisplayData>();
+        List<DisplayText> displayText = new List<DisplayText>();
 
         //identify any selected searches in the que list
-        System.Collections.Generic.List<string> pendingScanAction = new System.Collections.Generic.List<string>();
+        List<string> pendingScanAction = new List<string>();
 
         /// <summary>
         /// Tint of the full-screen black overlay drawn in Draw. Opaque white hides the screen and
@@ -270,7 +270,7 @@ namespace Bureau
 
         int currentEvidenceOrder = 0;
 
-        System.Collections.Generic.List<evidenceData> evidenecList = new System.Collections.Generic.List<evidenceData>();
+        List<evidenceData> evidenecList = new List<evidenceData>();
 
         int scanCPULevel = 0;
 
@@ -286,10 +286,10 @@ namespace Bureau
         DisplayText timeText;
         DisplayData pressNextDisplay;
         DisplayData clock;
-        System.Collections.Generic.List<scanSelectionData> scanSelectionList = new System.Collections.Generic.List<scanSelectionData>();
+        List<scanSelectionData> scanSelectionList = new List<scanSelectionData>();
 
-        System.Collections.Generic.List<MoveObjectData> moveObjectList = new System.Collections.Generic.List<MoveObjectData>();
-        System.Collections.Generic.List<processData> processDataList = new System.Collections.Generic.List<processData>();
+        List<MoveObjectData> moveObjectList = new List<MoveObjectData>();
+        List<processData> processDataList = new List<processData>();
         processData processDataTemp = new processData();
         int maxOrderId = 1;
 
