@@ -89,8 +89,8 @@ namespace Bureau
 
 
         /// <summary>
-        /// Animation state for one scan bubble (ids 101 to 106). seedA is the 0..1 progress of the
-        /// current open or close animation.
+        /// Animation state for one scan bubble (ids 101 to 106). animationProgress is the 0..1
+        /// progress of the current open or close animation.
         /// </summary>
         public class scanSelectionData
         {
@@ -100,7 +100,7 @@ namespace Bureau
             public bool isReleased = false;
             public float rotation = 0f;
             public float scale = 0f;
-            public double seedA = 0;
+            public double animationProgress = 0;
         }
 
         /// <summary>
@@ -296,7 +296,7 @@ namespace Bureau
         /// <summary>
         /// Cursor speed in pixels per Update at full stick deflection.
         /// </summary>
-        int i = 6;
+        int cursorSpeed = 6;
 
         bool inverseY = false;
         Vector2 tempPosition = Vector2.Zero;
@@ -666,7 +666,7 @@ namespace Bureau
             if (gamePad.joyBothVector.X < -0.1f)
             {
 
-                cursor.position.X -= i * Math.Abs(gamePad.joyBothVector.X);
+                cursor.position.X -= cursorSpeed * Math.Abs(gamePad.joyBothVector.X);
                 if (cursor.position.X < 137)
                     cursor.position.X = 137;
 
@@ -674,7 +674,7 @@ namespace Bureau
             else if (gamePad.joyBothVector.X > 0.1f)
             {
 
-                cursor.position.X += i * Math.Abs(gamePad.joyBothVector.X);
+                cursor.position.X += cursorSpeed * Math.Abs(gamePad.joyBothVector.X);
                 if (cursor.position.X > 1111)
                     cursor.position.X = 1111;
 
@@ -683,9 +683,9 @@ namespace Bureau
             if (gamePad.joyBothVector.Y < -0.1f)
             {
                 if (inverseY)
-                    cursor.position.Y -= i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursor.position.Y -= cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
                 else
-                    cursor.position.Y += i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursor.position.Y += cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
 
                 if (cursor.position.Y > 600)
                     cursor.position.Y = 600;
@@ -696,9 +696,9 @@ namespace Bureau
             else if (gamePad.joyBothVector.Y > 0.1f)
             {
                 if (inverseY)
-                    cursor.position.Y += i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursor.position.Y += cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
                 else
-                    cursor.position.Y -= i * Math.Abs(gamePad.joyBothVector.Y);
+                    cursor.position.Y -= cursorSpeed * Math.Abs(gamePad.joyBothVector.Y);
                 if (cursor.position.Y > 600)
                     cursor.position.Y = 600;
                 else if (cursor.position.Y < 38)
@@ -1749,12 +1749,12 @@ namespace Bureau
                 {
                     if (sd.isSelected)
                     {
-                        sd.seedA += gameTime.ElapsedGameTime.TotalMilliseconds / scanTimeSpan.TotalMilliseconds;
-                        sd.rotation = MathHelper.SmoothStep(0, (float)6.18, (float)sd.seedA);
-                        sd.scale = MathHelper.SmoothStep(0, 1, (float)sd.seedA);
-                        if (sd.seedA > 1)
+                        sd.animationProgress += gameTime.ElapsedGameTime.TotalMilliseconds / scanTimeSpan.TotalMilliseconds;
+                        sd.rotation = MathHelper.SmoothStep(0, (float)6.18, (float)sd.animationProgress);
+                        sd.scale = MathHelper.SmoothStep(0, 1, (float)sd.animationProgress);
+                        if (sd.animationProgress > 1)
                         {
-                            sd.seedA = 0;
+                            sd.animationProgress = 0;
                             sd.rotation = (float)6.28;
                             sd.scale = 1;
                             sd.isAnimted = false;
@@ -1767,12 +1767,12 @@ namespace Bureau
                     else if (sd.isReleased)
                     {
 
-                        sd.seedA += gameTime.ElapsedGameTime.TotalMilliseconds / scanTimeSpan.TotalMilliseconds;
-                        sd.rotation = MathHelper.SmoothStep((float)6.18, 0, (float)sd.seedA);
-                        sd.scale = MathHelper.SmoothStep(1, 0, (float)sd.seedA);
-                        if (sd.seedA > 1)
+                        sd.animationProgress += gameTime.ElapsedGameTime.TotalMilliseconds / scanTimeSpan.TotalMilliseconds;
+                        sd.rotation = MathHelper.SmoothStep((float)6.18, 0, (float)sd.animationProgress);
+                        sd.scale = MathHelper.SmoothStep(1, 0, (float)sd.animationProgress);
+                        if (sd.animationProgress > 1)
                         {
-                            sd.seedA = 0;
+                            sd.animationProgress = 0;
                             sd.rotation = 0;
                             sd.scale = 0;
                             sd.isAnimted = false;
