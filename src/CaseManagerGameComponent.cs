@@ -1064,13 +1064,13 @@ namespace Bureau
                 if (cpuOffest > 0)
                 {
                     if (cpuOffest > 0.85)
-                        cpuString = " using " + (Math.Round((double)(cpuOffest * 100), 2)).ToString() + "% CPU (Good)";
+                        cpuString = " using " + (Math.Round(cpuOffest * 100, 2)).ToString() + "% CPU (Good)";
                     else if (cpuOffest > 0.5)
-                        cpuString = " using " + (Math.Round((double)(cpuOffest * 100), 2)).ToString() + "% CPU (Fair)";
+                        cpuString = " using " + (Math.Round(cpuOffest * 100, 2)).ToString() + "% CPU (Fair)";
                     else if (cpuOffest > 0.2)
-                        cpuString = " using " + (Math.Round((double)(cpuOffest * 100), 2)).ToString() + "% CPU (Poor)";
+                        cpuString = " using " + (Math.Round(cpuOffest * 100, 2)).ToString() + "% CPU (Poor)";
                     else
-                        cpuString = " using " + (Math.Round((double)(cpuOffest * 100), 2)).ToString() + "% CPU (Weak)";
+                        cpuString = " using " + (Math.Round(cpuOffest * 100, 2)).ToString() + "% CPU (Weak)";
                 }
 
                 string tempString = "Job:" + mySearchResults.jobNumber + " took " + getTimeComplete() + cpuString;
@@ -1397,13 +1397,13 @@ namespace Bureau
                 if (isCenter)
                 {
                     m.targetPosition.Y = baseposition.Y;
-                    m.targetPosition.X = baseposition.X + (float)addLeft;
+                    m.targetPosition.X = baseposition.X + addLeft;
                     m.currentPosition = baseposition;
                 }
                 else
                 {
                     m.currentPosition.Y = baseposition.Y;
-                    m.currentPosition.X = baseposition.X - (float)addLeft;
+                    m.currentPosition.X = baseposition.X - addLeft;
                     m.targetPosition = baseposition;
                 }
             }
@@ -1412,13 +1412,13 @@ namespace Bureau
                 if (isCenter)
                 {
                     m.targetPosition.Y = baseposition.Y;
-                    m.targetPosition.X = baseposition.X - (float)addLeft;
+                    m.targetPosition.X = baseposition.X - addLeft;
                     m.currentPosition = baseposition;
                 }
                 else
                 {
                     m.currentPosition.Y = baseposition.Y;
-                    m.currentPosition.X = baseposition.X + (float)addRight;
+                    m.currentPosition.X = baseposition.X + addRight;
                     m.targetPosition = baseposition;
                 }
             }
@@ -1750,12 +1750,12 @@ namespace Bureau
                     if (sd.isSelected)
                     {
                         sd.animationProgress += gameTime.ElapsedGameTime.TotalMilliseconds / scanTimeSpan.TotalMilliseconds;
-                        sd.rotation = MathHelper.SmoothStep(0, (float)6.18, (float)sd.animationProgress);
+                        sd.rotation = MathHelper.SmoothStep(0, 6.18f, (float)sd.animationProgress);
                         sd.scale = MathHelper.SmoothStep(0, 1, (float)sd.animationProgress);
                         if (sd.animationProgress > 1)
                         {
                             sd.animationProgress = 0;
-                            sd.rotation = (float)6.28;
+                            sd.rotation = 6.28f;
                             sd.scale = 1;
                             sd.isAnimted = false;
                         }
@@ -1768,7 +1768,7 @@ namespace Bureau
                     {
 
                         sd.animationProgress += gameTime.ElapsedGameTime.TotalMilliseconds / scanTimeSpan.TotalMilliseconds;
-                        sd.rotation = MathHelper.SmoothStep((float)6.18, 0, (float)sd.animationProgress);
+                        sd.rotation = MathHelper.SmoothStep(6.18f, 0, (float)sd.animationProgress);
                         sd.scale = MathHelper.SmoothStep(1, 0, (float)sd.animationProgress);
                         if (sd.animationProgress > 1)
                         {
@@ -2468,7 +2468,7 @@ namespace Bureau
         /// </summary>
         string getTime(float reduction)
         {
-            double minutesProcess = (double)scanCPULevel * 5;
+            double minutesProcess = scanCPULevel * 5;
 
             minutesProcess = minutesProcess * reduction;
 
@@ -2501,8 +2501,8 @@ namespace Bureau
         /// </summary>
         string getTimeComplete()
         {
-            int hourCount = (int)lastMinutes / 60;
-            int addedMinutes = (int)lastMinutes - (hourCount * 60);
+            int hourCount = lastMinutes / 60;
+            int addedMinutes = lastMinutes - (hourCount * 60);
             if (hourCount == 0)
                 return addedMinutes.ToString() + " minutes";
             else if (addedMinutes == 0)
@@ -2525,13 +2525,13 @@ namespace Bureau
                 cpuOffest += pd.addCpu;
             }
 
-            cpuOffest += ((float)(maxProgressCount - processDataList.Count)) * rotationProgress;
-            cpuOffest = cpuOffest / (float)maxProgressCount;
+            cpuOffest += (maxProgressCount - processDataList.Count) * rotationProgress;
+            cpuOffest = cpuOffest / maxProgressCount;
 
 
             extraCPU = (int)Math.Round(rotationProgress * 50);
 
-            processText.updateText("ETA = " + getTime(((float)1-cpuOffest)));
+            processText.updateText("ETA = " + getTime(1 - cpuOffest));
         }
 
         /// <summary>
