@@ -628,9 +628,8 @@ namespace Bureau
                 d = addDisplayStaticObject("EvidenceScreen", new Vector2(128, 0), 0.65f, 1, 1, "EvidenceBothXbox");
                 displayList.Add(d);
 
-                foreach (searchData.evidenceData ed in mySearchResults.evidenceDataList)
+                foreach (searchData.evidenceData te in mySearchResults.evidenceDataList)
                 {
-                    searchData.evidenceData te = ed;
                     tempCounter++;
                     evidenceLoadHelper(tempCounter, te.spriteBaseName, te.bodyText, te.isUnlockable, te.isLocked, true, -1);
                 }
@@ -642,9 +641,8 @@ namespace Bureau
                 d = new DisplayData();
                 d = addDisplayStaticObject("EvidenceScreen2", new Vector2(128, 0), 0.65f, 1, 1, "EvidenceBothXbox");
                 displayList.Add(d);
-                foreach (searchData.evidenceData ed in mySearchResults.evidenceDataList)
+                foreach (searchData.evidenceData te in mySearchResults.evidenceDataList)
                 {
-                    searchData.evidenceData te = ed;
                     tempCounter++;
                     evidenceLoadHelper(tempCounter, te.spriteBaseName, te.bodyText, te.isUnlockable, te.isLocked, false, te.unlockCount);
                 }
@@ -1044,17 +1042,17 @@ namespace Bureau
         /// </summary>
         void addNextScanResults()
         {
-            string otherOutString = "";
+            string nextScanId = "";
             //get first pending search
             foreach (string ss in pendingScanAction)
             {
-                otherOutString = ss;
+                nextScanId = ss;
                 break;
             }
-            if (otherOutString != "")
+            if (nextScanId != "")
             {
-                saveData.addVariables(otherOutString);
-                pendingScanAction.Remove(otherOutString);
+                saveData.addVariables(nextScanId);
+                pendingScanAction.Remove(nextScanId);
                 displayList.Clear();
                 displayText.Clear();
 
@@ -1080,7 +1078,7 @@ namespace Bureau
                 dt.isDisplayed = true;
                 displayText.Add(dt);
 
-                mySearchResults.getMainText(otherOutString, saveData);
+                mySearchResults.getMainText(nextScanId, saveData);
 
                 dt = new DisplayText();
                 dt.addTextRaw(DisplayText.GroupTextType.TextBoxSpecial, mySearchResults.mainText, Color.White, new Vector2(260, 200), true, myCoreDisplayElements.myPDAFontRegular, 700);
@@ -2048,10 +2046,8 @@ namespace Bureau
         /// </summary>
         void deactivateSelection(int id)
         {
-            DisplayData d;
-            foreach (DisplayData d1 in displayList)
+            foreach (DisplayData d in displayList)
             {
-                d = d1;
                 if (d.objectId == id)
                 {
                     if (d.baseImageName == "ScanLineB" | d.baseImageName == "ScanLineA")
@@ -2067,9 +2063,8 @@ namespace Bureau
 
             if (pendingScanAction.Count == 0)
             {
-                foreach (DisplayData d1 in displayList)
+                foreach (DisplayData d in displayList)
                 {
-                    d = d1;
                     if (d.baseImageName == "CenterStartButton")
                     {
                         d.currentFrame = 0;
@@ -2188,11 +2183,9 @@ namespace Bureau
         {
             displayText.Clear();
             int currentId = -1;
-            scanSelectionData ss;
             //get current selection
-            foreach (scanSelectionData sd in scanSelectionList)
+            foreach (scanSelectionData ss in scanSelectionList)
             {
-                ss = sd;
                 if (ss.isSelected)
                 {
                     currentId = ss.id;
@@ -2250,9 +2243,8 @@ namespace Bureau
                         pendingScanAction = scanList;
                         runPlaySimpleSFXList = false;
                         deactivateSelection(currentId);
-                        foreach (scanSelectionData sd in scanSelectionList)
+                        foreach (scanSelectionData ss in scanSelectionList)
                         {
-                            ss = sd;
                             if (ss.isSelected)
                             {
                                 ss.isAnimted = true;
@@ -2269,9 +2261,8 @@ namespace Bureau
             {
                 playSimpleSFX.Add("Arcade Action 05");
                 //head back with updated selection
-                foreach (scanSelectionData sd in scanSelectionList)
+                foreach (scanSelectionData ss in scanSelectionList)
                 {
-                    ss = sd;
                     if (ss.isSelected)
                     {
                         ss.isAnimted = true;
@@ -2446,7 +2437,7 @@ namespace Bureau
             playSimpleSFX.Add("FAX MACHINE TONES");
 
 
-            float tempRotationB = 0;
+            float ringRotation = 0;
             foreach (DisplayData dd in displayList)
             {
                 if (dd.baseImageName == "QuickComplete" | dd.baseImageName == "FullComplete")
@@ -2454,8 +2445,8 @@ namespace Bureau
                 if (dd.baseImageName == "ScanCircle")
                 {
                     dd.baseImageName = "ScanCircleProcessing";
-                    dd.rotation = tempRotationB;
-                    tempRotationB += ((float)Math.PI / 4);
+                    dd.rotation = ringRotation;
+                    ringRotation += ((float)Math.PI / 4);
                 }
             }
         }
@@ -2552,13 +2543,13 @@ namespace Bureau
             }
 
             //slowly rotate
-            float tempReduce = 0.2f;
+            float spinStep = 0.2f;
             if (rotationProgress > 0.9f)
-                tempReduce += 1f;
+                spinStep += 1f;
             else if (rotationProgress > 0.5f)
-                tempReduce += 0.5f;
+                spinStep += 0.5f;
             else if (rotationProgress > 0.1f)
-                tempReduce += 0.25f;
+                spinStep += 0.25f;
 
             // Tick 20, about 1 s in, replaces "Estimating time...." with the unboosted ETA.
             if (processCounter == 20)
@@ -2572,7 +2563,7 @@ namespace Bureau
             foreach (DisplayData dd in displayList)
                 if (dd.baseImageName == "ScanCircleProcessing" & dd.isDisplayed == true)
                 {
-                    dd.rotation += tempReduce;
+                    dd.rotation += spinStep;
                 }
 
             lastRotationValue = rotationProgress;
