@@ -41,11 +41,11 @@ namespace Bureau
         private Color selectColor = new Color(0, 0, 0, 0);
         private Color blackColor = new Color(0, 0, 0, 0);
 
-        private byte c = 0;
-        private byte c2 = 0;
-        private byte c3 = 0;
-        private byte c4 = 0;
-        private byte c5 = 0;
+        private byte baseLevel = 0;
+        private byte bgLevel = 0;
+        private byte cycleLevel = 0;
+        private byte selectLevel = 0;
+        private byte blackLevel = 0;
 
         private TimeSpan moveTimeSpanA = TimeSpan.FromMilliseconds(1000);
 
@@ -153,11 +153,11 @@ namespace Bureau
             selectColor = new Color(0, 0, 0, 0);
             blackColor = new Color(0, 0, 0, 0);
 
-            c = 0;
-            c2 = 0;
-            c3 = 0;
-            c4 = 0;
-            c5 = 0;
+            baseLevel = 0;
+            bgLevel = 0;
+            cycleLevel = 0;
+            selectLevel = 0;
+            blackLevel = 0;
 
             isActive = true;
 
@@ -174,7 +174,7 @@ namespace Bureau
             myBaseState = baseState.Startup;
             currentMiniState = miniState.Starting;
 
-            c = 0;
+            baseLevel = 0;
             currentSelection = 1;
 
 
@@ -188,8 +188,7 @@ namespace Bureau
             {
                 if (rawTD.id == id) return rawTD;
             }
-            rawTaskData dummyReturn = new rawTaskData();
-            return dummyReturn;
+            return new rawTaskData();
         }
         public void turnOff()
         {
@@ -204,23 +203,23 @@ namespace Bureau
             {
                 if (myBaseState == baseState.Startup)
                 {
-                    // c steps by 4 and stops at 248. The < 245 guard keeps the byte from wrapping
-                    // past 255.
-                    if (c < 245)
+                    // baseLevel steps by 4 and stops at 248. The < 245 guard keeps the byte from
+                    // wrapping past 255.
+                    if (baseLevel < 245)
                     {
-                        c += 4;
-                        baseColor = new Color((int)c, (int)c, (int)c, 255);
+                        baseLevel += 4;
+                        baseColor = new Color((int)baseLevel, (int)baseLevel, (int)baseLevel, 255);
                     }
                     else
                     {
-                        baseColor = Microsoft.Xna.Framework.Color.White;
+                        baseColor = Color.White;
                     }
-                    // c2 steps by 2 and ends the fade-in at 246. It takes about 123 updates, twice
-                    // as long as c.
-                    if (c2 < 245)
+                    // bgLevel steps by 2 and ends the fade-in at 246. It takes about 123 updates,
+                    // twice as long as baseLevel.
+                    if (bgLevel < 245)
                     {
-                        c2 += 2;
-                        baseColorBG = new Color((int)c2, (int)c2, (int)c2, (int)c2);
+                        bgLevel += 2;
+                        baseColorBG = new Color(bgLevel, bgLevel, bgLevel, bgLevel);
                     }
                     else
                     {
@@ -265,20 +264,20 @@ namespace Bureau
                             pauseCount = 0;
                         }
                         //resolve select color and blink
-                        c3 +=3;
-                        if(c3>250)
+                        cycleLevel +=3;
+                        if(cycleLevel>250)
                         {
-                            c3 = 0;
+                            cycleLevel = 0;
                         }
                         // Above 150 the arrows show at full white, which gives them a pulse and a
                         // hold.
-                        if (c3 > 150)
+                        if (cycleLevel > 150)
                         {
                             baseColorCycle = Color.White;
                         }
                         else
                         {
-                            baseColorCycle = new Color((int)c3, (int)c3, (int)c3, (int)c3);
+                            baseColorCycle = new Color(cycleLevel, cycleLevel, cycleLevel, cycleLevel);
                         }
 
                         //resolve joystick
@@ -382,8 +381,8 @@ namespace Bureau
                     {
                         fadeSelectColor(false);
                         drawSelectText();
-                        // Back returns to Startup. c and c2 are already at their tops, so Startup
-                        // hands over to MainDisplay on the next update.
+                        // Back returns to Startup. baseLevel and bgLevel are already at their tops,
+                        // so Startup hands over to MainDisplay on the next update.
                         if(gamePad.padBPressed)
                         {
                             adjustFrameForTaskDisplay();
@@ -433,17 +432,17 @@ namespace Bureau
                 {
                     if (currentMiniState == miniState.Starting)
                     {
-                        // c5 steps by 4 to 248 and is then pinned at 255 before moving on.
-                        if (c5 < 247)
+                        // blackLevel steps by 4 to 248 and is then pinned at 255 before moving on.
+                        if (blackLevel < 247)
                         {
-                            c5 += 4;
+                            blackLevel += 4;
                         }
                         else
                         {
-                            c5 = 255;
+                            blackLevel = 255;
                             currentMiniState = miniState.Start;
                         }
-                        blackColor = new Color(c5, c5, c5, c5);
+                        blackColor = new Color(blackLevel, blackLevel, blackLevel, blackLevel);
                     }
                     else if (currentMiniState == miniState.Start)
                     {
@@ -864,7 +863,6 @@ namespace Bureau
 
             //add the variables based on what is assigned for the given task
             addVariables.Clear();
-            string myS;
             foreach (displayFrameData d in frames)
             {
                 if (d.currentAssigned != displayFrameData.assigned.None)
@@ -874,16 +872,14 @@ namespace Bureau
                     {
                         foreach (string k in getTaskData(d.taskId).HannahVariables)
                         {
-                            myS = k;
-                            addVariables.Add(myS);
+                            addVariables.Add(k);
                         }
                     }
                     else if (d.currentAssigned == displayFrameData.assigned.Carson)
                     {
                         foreach (string k in getTaskData(d.taskId).CarsonVariables)
                         {
-                            myS = k;
-                            addVariables.Add(myS);
+                            addVariables.Add(k);
                         }
                     }
                 }
@@ -1089,27 +1085,27 @@ namespace Bureau
             {
                 if (selectColor.A != 0)
                 {
-                    if (c4 < 30)
+                    if (selectLevel < 30)
                     {
-                        c4 = 0;
+                        selectLevel = 0;
                     }
                     else
                     {
-                        c4 -= 10;
+                        selectLevel -= 10;
                     }
-                    selectColor = new Color(c4, c4, c4, c4);
+                    selectColor = new Color(selectLevel, selectLevel, selectLevel, selectLevel);
                 }
             }
             else
             {
                 if (selectColor.A != 255)
                 {
-                    c4 += 7;
-                    if (c4 > 246)
+                    selectLevel += 7;
+                    if (selectLevel > 246)
                     {
-                        c4 = 255;
+                        selectLevel = 255;
                     }
-                    selectColor = new Color(c4, c4, c4, c4);
+                    selectColor = new Color(selectLevel, selectLevel, selectLevel, selectLevel);
 
                 }
             }
@@ -1267,9 +1263,9 @@ private void updateFramesTargets(bool isDown)
             {
                 if (d.positionId == positionId) return d;
             }
-            displayFrameData someVar = new displayFrameData();
-            someVar.isValid = false;
-            return someVar;
+            displayFrameData placeholder = new displayFrameData();
+            placeholder.isValid = false;
+            return placeholder;
         }
 
 
@@ -1282,7 +1278,7 @@ private void updateFramesTargets(bool isDown)
             if(isActive)
             {
                 // Skipped until the shutdown fade begins.
-                if (c5 != 0) spriteBatch.Draw(myCoreDisplayElements.getTexture("ToDoApp"), Vector2.Zero, myCoreDisplayElements.spriteRDM.getSpriteRectangle("ToDoApp", "Black", 0), blackColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.992f);
+                if (blackLevel != 0) spriteBatch.Draw(myCoreDisplayElements.getTexture("ToDoApp"), Vector2.Zero, myCoreDisplayElements.spriteRDM.getSpriteRectangle("ToDoApp", "Black", 0), blackColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.992f);
                 spriteBatch.Draw(myCoreDisplayElements.getTexture("ToDoApp"), Vector2.Zero, myCoreDisplayElements.spriteRDM.getSpriteRectangle("ToDoApp", "ToDoFG", 0), baseColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.972f);
                 spriteBatch.Draw(myCoreDisplayElements.getTexture("ToDoApp"), bgPosition, myCoreDisplayElements.spriteRDM.getSpriteRectangle("ToDoApp", "ToDoBG", 0), baseColorBG, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.962f);
                 spriteBatch.Draw(myCoreDisplayElements.getTexture("ToDoApp"), toDoTextPosition, myCoreDisplayElements.spriteRDM.getSpriteRectangle("ToDoApp", "TODOText", 0), baseColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.973f);
