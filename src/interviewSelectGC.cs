@@ -16,7 +16,7 @@ namespace Bureau
 	/// Draw run it; the caller reads isActive going false as "finished", with the selection already
 	/// written to saveData.
 	/// </summary>
-	public class interviewSelectGC : Microsoft.Xna.Framework.DrawableGameComponent
+	public class interviewSelectGC : DrawableGameComponent
 	{
 
 		private SpriteBatch spriteBatch;
@@ -66,7 +66,7 @@ namespace Bureau
 
 		private String currentPerson = "";
 
-		private interviewDataCollection.InterviewData tempI;
+		private interviewDataCollection.InterviewData currentInterview;
 
 		private Vector2 tempPosition = new Vector2();
 
@@ -168,8 +168,7 @@ namespace Bureau
 				if (currentObject.objectId == id && currentObject.baseImageName == baseName)
 					return currentObject;
 
-			DisplayData tempData = new DisplayData();
-			return tempData;
+			return new DisplayData();
 		}
 
 		#region GameComponent Code
@@ -185,14 +184,14 @@ namespace Bureau
 			// neither complete nor already chosen.
 			if (currentSelected != -1)
 			{
-				tempI = interviewData.getInterviewData(currentSelected);
+				currentInterview = interviewData.getInterviewData(currentSelected);
 
-				if (!tempI.isComplete && tempI.isSelected)
+				if (!currentInterview.isComplete && currentInterview.isSelected)
 				{
 					selectButton.isDisplayed = false;
 				}
 				else
-					if (tempI.isComplete)
+					if (currentInterview.isComplete)
 						selectButton.isDisplayed = false;
 					else
 						selectButton.isDisplayed = true;
@@ -206,35 +205,29 @@ namespace Bureau
 		/// </summary>
 		private void selectCurrent()
 		{
-			DisplayData currentCheckBox;
-
 			// Changing fields through the foreach variable only compiles because DisplayData is a
 			// class, so these edits reach the list entries.
-			foreach (DisplayData currentDisplay in displayList)
+			foreach (DisplayData currentCheckBox in displayList)
 			{
-				currentCheckBox = (DisplayData)currentDisplay;
-
 				if (currentCheckBox.baseImageName == "BoxCheck")
 					currentCheckBox.baseImageName = "BoxEmpty";
 			}
 
 			interviewData.unselectAll();
-			tempI = interviewData.getInterviewData(currentSelected);
-			tempI.isSelected = true;
+			currentInterview = interviewData.getInterviewData(currentSelected);
+			currentInterview.isSelected = true;
 
-			foreach (DisplayData currentDisplay in displayList)
+			foreach (DisplayData currentCheckBox in displayList)
 			{
-				currentCheckBox = (DisplayData)currentDisplay;
-
 				// Checkboxes carry the interview id as objectId. The background and buttons use 1
 				// but are never "BoxEmpty", so only row boxes match.
-				if (currentCheckBox.baseImageName == "BoxEmpty" && currentCheckBox.objectId == tempI.id)
+				if (currentCheckBox.baseImageName == "BoxEmpty" && currentCheckBox.objectId == currentInterview.id)
 					currentCheckBox.baseImageName = "BoxCheck";
 			}
 
 			// Choosing a locked rapport topic does not just tick it: it fades out to the research
 			// popup.
-			if ((tempI.isRapport) && (tempI.isLocked))
+			if ((currentInterview.isRapport) && (currentInterview.isLocked))
 			{
 				screenStatus = screenStatusEnum.FadeOut;
 			}
@@ -543,9 +536,9 @@ namespace Bureau
 			foreach (interviewDataCollection.InterviewData tempI in interviewData.interviewList)
 				saveData.removeVariable("Select:" + tempI.unlockVariable);
 
-			tempI = interviewData.getInterviewData(id);
+			currentInterview = interviewData.getInterviewData(id);
 
-			saveData.addVariables("Select:" + tempI.unlockVariable);
+			saveData.addVariables("Select:" + currentInterview.unlockVariable);
 		}
 
 		private void saveSelectedId()
@@ -553,9 +546,9 @@ namespace Bureau
 			foreach (interviewDataCollection.InterviewData tempI in interviewData.interviewList)
 				saveData.removeVariable("Select:" + tempI.unlockVariable);
 
-			tempI = interviewData.getInterviewData(currentSelected);
+			currentInterview = interviewData.getInterviewData(currentSelected);
 
-			saveData.addVariables("Select:" + tempI.unlockVariable);
+			saveData.addVariables("Select:" + currentInterview.unlockVariable);
 		}
 
 		public override void Update(GameTime gameTime)
