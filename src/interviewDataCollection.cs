@@ -70,9 +70,7 @@ namespace Bureau
 
       // When nothing matches, this returns a new default entry (orderId -1) rather than null.
       // Flags set on it are lost.
-      InterviewData uidata = new InterviewData();
-
-      return (uidata);
+      return new InterviewData();
     }
 
     /// <summary>
