@@ -35,13 +35,13 @@ namespace Bureau {
         /// Appends without checking ids. A repeated id is shadowed by the earlier entry in
         /// getReturnText.
         /// </summary>
-        private void addSearchDataItem(string id, string h, string t, string b, string v) {
+        private void addSearchDataItem(string id, string header, string body, string bonus, string variable) {
             searchResultsData searchItem = new searchResultsData();
             searchItem.id = id;
-            searchItem.headerText = h;
-            searchItem.bodyText = t;
-            searchItem.bonusText = b;
-            searchItem.variable = v;
+            searchItem.headerText = header;
+            searchItem.bodyText = body;
+            searchItem.bonusText = bonus;
+            searchItem.variable = variable;
 
             searchResultList.Add(searchItem);
         }
