@@ -450,8 +450,7 @@ namespace Bureau
         void evidenceLoadHelper(int groupId, string photoImage, string myText, bool isUnlockable, bool isUnLocked, bool isKyler, int unlockedCount)
         {
             evidenceData e = new evidenceData();
-            DisplayData d = new DisplayData();
-            d = addDisplayStaticObject(photoImage, new Vector2(436, 155), 0.66f, 1, groupId, "EvidenceBothXbox");
+            DisplayData d = addDisplayStaticObject(photoImage, new Vector2(436, 155), 0.66f, 1, groupId, "EvidenceBothXbox");
             d.isDisplayed = false;
             displayList.Add(d);
             e.isKyler = isKyler;
@@ -464,7 +463,6 @@ namespace Bureau
             {
                 if (unlockedCount == -1)
                 {
-                    d = new DisplayData();
                     // This entry carries onExitDo, which makes checkValidUnlock treat A on this
                     // page as a conversation start.
                     d = addDisplayStaticObject("Unlock", Vector2.Zero, 0.66f, 1, 1, "EvidenceBothXbox");
@@ -536,7 +534,6 @@ namespace Bureau
 
                     if (unlockedCount == 1 |unlockedCount == 2)
                     {
-                        d = new DisplayData();
                         d = addDisplayStaticObject("UnlockOld", Vector2.Zero, 0.66f, 1, 1, "EvidenceBothXbox");
                         d.isDisplayed = false;
                         displayList.Add(d);
@@ -609,8 +606,7 @@ namespace Bureau
             saveData.evidenceCount = mySearchResults.evidenceDataList.Count<searchData.evidenceData>();
             currentEvidenceOrder = 0;
             displayList.Clear();
-            DisplayData d = new DisplayData();
-            d = addDisplayStaticObject("Frame", Vector2.Zero, 0.95f, 1, 1, "PDAMacKayXBox");
+            DisplayData d = addDisplayStaticObject("Frame", Vector2.Zero, 0.95f, 1, 1, "PDAMacKayXBox");
             displayList.Add(d);
 
             evidenceData e = new evidenceData();
@@ -624,7 +620,6 @@ namespace Bureau
             if (!saveData.checkForVariable("MooreActive"))
             {
 
-                d = new DisplayData();
                 d = addDisplayStaticObject("EvidenceScreen", new Vector2(128, 0), 0.65f, 1, 1, "EvidenceBothXbox");
                 displayList.Add(d);
 
@@ -638,7 +633,6 @@ namespace Bureau
             {
 
 
-                d = new DisplayData();
                 d = addDisplayStaticObject("EvidenceScreen2", new Vector2(128, 0), 0.65f, 1, 1, "EvidenceBothXbox");
                 displayList.Add(d);
                 foreach (searchData.evidenceData te in mySearchResults.evidenceDataList)
@@ -735,16 +729,12 @@ namespace Bureau
             {
 
                 mySearchResults.loadEvidenceData(saveData);
-                d = new DisplayData();
                 d = addDisplayStaticObject("BGKyler", new Vector2(128, 0), 0.65f, 2, 1, "PDAMacKayXBox");
                 displayList.Add(d);
-                d = new DisplayData();
                 d = addDisplayStaticObject("Frame", Vector2.Zero, 0.95f, 1, 1, "PDAMacKayXBox");
                 displayList.Add(d);
-                d = new DisplayData();
                 d = addDisplayStaticObject("Kyler", new Vector2(512, 200), 0.66f, 1, 1, "PDAMacKayXBox");
                 displayList.Add(d);
-                d = new DisplayData();
                 d = addDisplayStaticObject("StopWorking", new Vector2(1800, 600), 0.68f, 1, 1, "PDAMacKayXBox");
                 d.isDisplayed = false;
                 displayList.Add(d);
@@ -796,7 +786,6 @@ namespace Bureau
 
                 }
 
-                d = new DisplayData();
                 d = addDisplayStaticObject("Travel", new Vector2(-1500, 50), 0.68f, 1, 1, "PDAMacKayXBox");
                 d.isDisplayed = false;
                 displayList.Add(d);
@@ -805,7 +794,6 @@ namespace Bureau
                 isTransition = true;
                 transitionType = transitionTypeEnum.waiting;
 
-                cursor = new DisplayData();
                 cursor = addDisplayStaticObject("PointerCM", new Vector2(640, 400), 0.76f, 0.5f, 1, "PDAMacKayXBox");
                 displayList.Add(cursor);
                 cursor.isDisplayed = false;
@@ -816,7 +804,6 @@ namespace Bureau
                 {
                     cursor.isDisplayed = true;
                     playSimpleSFX.Add("Arcade Beep 04");
-                    targetA = new DisplayData();
                     targetA = addDisplayAnimatedObject("A1ButtonOn", new Vector2(450, 250), 0.7f, 1, 1, "caseMangagerAnimated", 0, 24);
                     displayList.Add(targetA);
                 }
@@ -828,28 +815,21 @@ namespace Bureau
             else
             {
                 mySearchResults.loadEvidenceData(saveData);
-                d = new DisplayData();
                 d = addDisplayStaticObject("BG", new Vector2(128, 0), 0.65f, 2, 1, "PDAMacKayXBox");
                 displayList.Add(d);
-                d = new DisplayData();
                 d = addDisplayStaticObject("Frame", Vector2.Zero, 0.95f, 1, 1, "PDAMacKayXBox");
                 displayList.Add(d);
-                d = new DisplayData();
                 d = addDisplayStaticObject("Moore", new Vector2(514, 104), 0.66f, 1, 1, "PDAMacKayXBox");
                 displayList.Add(d);
-                d = new DisplayData();
                 d = addDisplayStaticObject("William", new Vector2(863, 196), 0.66f, 1, 1, "PDAMacKayXBox");
                 displayList.Add(d);
                 if (saveData.checkForVariable("HollyActive"))
                 {
-                    d = new DisplayData();
                     d = addDisplayStaticObject("Holly", new Vector2(183, 154), 0.66f, 1, 1, "PDAMacKayXBox");
                     displayList.Add(d);
                 }
-                d = new DisplayData();
                 d = addDisplayStaticObject("MacKay", new Vector2(582, 260), 0.67f, 1, 1, "PDAMacKayXBox");
                 displayList.Add(d);
-                d = new DisplayData();
                 d = addDisplayStaticObject("StopWorking", new Vector2(800, 600), 0.68f, 1, 1, "PDAMacKayXBox");
                 if (saveData.canStopWork())
                     d.isDisplayed = true;
@@ -863,7 +843,6 @@ namespace Bureau
 
 
 
-                d = new DisplayData();
                 d = addDisplayStaticObject("Travel", new Vector2(-1500, 50), 0.68f, 1, 1, "PDAMacKayXBox");
                 d.isDisplayed = true;
                 displayList.Add(d);
@@ -871,19 +850,16 @@ namespace Bureau
 
                 // The three targets start hidden with endFrame 0. turnOnTarget opens them when the
                 // cursor reaches a suspect.
-                targetA = new DisplayData();
                 targetA = addDisplayAnimatedObject("A1ButtonOn", new Vector2(500, 230), 0.7f, 1, 1, "caseMangagerAnimated", 0, 0);
                 targetA.isDisplayed = false;
                 displayList.Add(targetA);
 
 
-                targetB = new DisplayData();
                 targetB = addDisplayAnimatedObject("A1ButtonOn", new Vector2(800, 230), 0.7f, 1, 1, "caseMangagerAnimated", 0, 0);
                 targetB.isDisplayed = false;
                 displayList.Add(targetB);
 
 
-                targetC = new DisplayData();
                 targetC = addDisplayAnimatedObject("A1ButtonOn", new Vector2(160, 250), 0.7f, 1, 1, "caseMangagerAnimated", 0, 0);
                 targetC.isDisplayed = false;
                 displayList.Add(targetC);
@@ -914,7 +890,6 @@ namespace Bureau
                 displayText.Add(timeText);
 
 
-                cursor = new DisplayData();
                 cursor = addDisplayStaticObject("PointerCM", new Vector2(640, 400), 0.76f, 0.5f, 1, "PDAMacKayXBox");
                 displayList.Add(cursor);
                 cursor.isDisplayed = true;
@@ -968,7 +943,6 @@ namespace Bureau
             //if selection has been completed - just do a complete
             if (saveData.checkForVariable(currentSelectedCharacter + "ScanQ" + getIdStringForScan(id)))
             {
-                d = new DisplayData();
                 d = addDisplayStaticObject("QuickComplete", position, 0.662f, 1, id, "pScanXbox");
                 d.origin = new Vector2(112.5f, 112.5f);
                 d.rotation = 0;
@@ -977,7 +951,6 @@ namespace Bureau
             }
             else
             {
-                d = new DisplayData();
                 d = addDisplayStaticObject("QuickSearch", position, 0.662f, 0, id, "pScanXbox");
                 d.origin = new Vector2(112.5f, 112.5f);
                 d.rotation = 0;
@@ -988,7 +961,6 @@ namespace Bureau
 
             if (saveData.checkForVariable(currentSelectedCharacter + "ScanF" + getIdStringForScan(id)))
             {
-                d = new DisplayData();
                 d = addDisplayStaticObject("FullComplete", position, 0.662f, 1, id, "pScanXbox");
                 d.origin = new Vector2(112.5f, 112.5f);
                 d.rotation = 0;
@@ -997,7 +969,6 @@ namespace Bureau
             }
             else
             {
-                d = new DisplayData();
                 d = addDisplayStaticObject("FullSearch", position, 0.662f, 0, id, "pScanXbox");
                 d.origin = new Vector2(112.5f, 112.5f);
                 d.rotation = 0;
@@ -1006,7 +977,6 @@ namespace Bureau
                 displayList.Add(d);
             }
 
-            d = new DisplayData();
             d = addDisplayStaticObject("CancelSearch", position, 0.662f, 0, id, "pScanXbox");
             d.origin = new Vector2(112.5f, 112.5f);
             d.rotation = 0;
@@ -1015,7 +985,6 @@ namespace Bureau
             displayList.Add(d);
 
 
-            d = new DisplayData();
             d = addDisplayStaticObject("QuickSelected", position, 0.671f, 1, id, "pScanXbox");
             d.origin = new Vector2(112.5f, 112.5f);
             d.rotation = 0;
@@ -1023,7 +992,6 @@ namespace Bureau
             displayList.Add(d);
 
 
-            d = new DisplayData();
             d = addDisplayStaticObject("FullSelected", position, 0.671f, 1, id, "pScanXbox");
             d.origin = new Vector2(112.5f, 112.5f);
             d.rotation = 0;
@@ -1097,7 +1065,6 @@ namespace Bureau
 
 
                 DisplayData d;
-                d = new DisplayData();
                 d = addDisplayStaticObject("ScanNext", new Vector2(950, 560), 0.99f, 1f, 1, "pScanXbox");
                 d.spriteEffect = SpriteEffects.None;
                 d.isDisplayed = false;
@@ -1137,7 +1104,6 @@ namespace Bureau
             DisplayText dt = new DisplayText();
 
             DisplayData d = new DisplayData();
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanBG", new Vector2(291, 98), 0.65f, 2, 1, "pScanXbox");
             d.objectType = DisplayData.ObjectTypeEnum.Static;
             displayList.Add(d);
@@ -1154,7 +1120,6 @@ namespace Bureau
 
                 playVoiceList.Add("TVO21");
 
-                d = new DisplayData();
                 d = addDisplayStaticObject("TabKyler", new Vector2(150, 48), 0.661f, 1, 1, "pScanXbox");
                 d.objectType = DisplayData.ObjectTypeEnum.Static;
                 displayList.Add(d);
@@ -1194,7 +1159,6 @@ namespace Bureau
             //ScanCircle  (centered on screen)
             //ScanCircle (big) with full progress rotation
 
-            d = new DisplayData();
             // Seven load rings, with objectId 1..7 from innermost to outermost. updateColorRings
             // lights them by CPU level, and submitJob later renames them to the processing
             // version.
@@ -1204,34 +1168,28 @@ namespace Bureau
             d.myColor = new Color(255, 255, 255, 255);
             displayList.Add(d);
 
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanCircle", new Vector2(640, 360), 0.653f, 0.94f, 6, "pScanXbox");
             d.origin = new Vector2(256, 256);
             d.isDisplayed = false;
             d.myColor = new Color(255, 255, 255, 255);
             displayList.Add(d);
 
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanCircle", new Vector2(640, 360), 0.654f, 0.85f, 5, "pScanXbox");
             d.origin = new Vector2(256, 256);
             d.isDisplayed = false;
             displayList.Add(d);
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanCircle", new Vector2(640, 360), 0.655f, 0.75f, 4, "pScanXbox");
             d.origin = new Vector2(256, 256);
             d.isDisplayed = false;
             displayList.Add(d);
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanCircle", new Vector2(640, 360), 0.656f, 0.65f, 3, "pScanXbox");
             d.origin = new Vector2(256, 256);
             d.isDisplayed = false;
             displayList.Add(d);
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanCircle", new Vector2(640, 360), 0.657f, 0.55f, 2, "pScanXbox");
             d.origin = new Vector2(256, 256);
             d.isDisplayed = false;
             displayList.Add(d);
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanCircle", new Vector2(640, 360), 0.658f, 0.42f, 1, "pScanXbox");
             d.origin = new Vector2(256, 256);
             d.isDisplayed = false;
@@ -1241,13 +1199,11 @@ namespace Bureau
 
 
             //main graphic
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanFG", Vector2.Zero, 0.66f, 1, 1, "pScanXbox");
             d.objectType = DisplayData.ObjectTypeEnum.Static;
             displayList.Add(d);
 
             //scanCircle Control
-            d = new DisplayData();
             d = addDisplayStaticObject("scanCircles", new Vector2(253, 126), 0.67f, 1, 1, "pScanXbox");
             displayList.Add(d);
 
@@ -1266,7 +1222,6 @@ namespace Bureau
 
 
             //line bubble control
-            d = new DisplayData();
             // Connector lines carry the bubble id so that activateSelection and
             // deactivateSelection can show and hide them together with the bubble.
             d = addDisplayStaticObject("ScanLineA", new Vector2(253 + 114, 126 + 49), 0.662f, 1f, 101, "pScanXbox");
@@ -1274,46 +1229,39 @@ namespace Bureau
             d.isDisplayed = false;
             displayList.Add(d);
 
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanLineA", new Vector2(253 + 397, 126 + 49), 0.662f, 1f, 104, "pScanXbox");
             d.spriteEffect = SpriteEffects.FlipHorizontally;
             d.rotation = 0;
             d.isDisplayed = false;
             displayList.Add(d);
 
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanLineA", new Vector2(253 + 114, 306 + 84), 0.662f, 1f, 103, "pScanXbox");
             d.spriteEffect = SpriteEffects.FlipVertically;
             d.rotation = 0;
             d.isDisplayed = false;
             displayList.Add(d);
 
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanLineA", new Vector2(253 + 667, 545), 0.662f, 1f, 106, "pScanXbox");
             d.spriteEffect = SpriteEffects.None;
             d.rotation = piFloat;
             d.isDisplayed = false;
             displayList.Add(d);
 
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanLineB", new Vector2(253 + 97, 306 + 54), 0.662f, 1f, 102, "pScanXbox");
             d.spriteEffect = SpriteEffects.None;
             d.isDisplayed = false;
             displayList.Add(d);
 
-            d = new DisplayData();
             d = addDisplayStaticObject("ScanLineB", new Vector2(253 + 397, 306 + 54), 0.662f, 1f, 105, "pScanXbox");
             d.spriteEffect = SpriteEffects.None;
             d.isDisplayed = false;
             displayList.Add(d);
 
             //start button
-            d = new DisplayData();
             d = addDisplayAnimatedObject("CenterStartButton", new Vector2(573, 300), 0.68f, 1, 1, "pScanXbox", 0, 0);
             displayList.Add(d);
 
             //right trigger display, hidden until a search is pending
-            d = new DisplayData();
             d = addDisplayStaticObject("scanRightTrigger", new Vector2(550, 550), 0.68f, 1, 1, "pScanXbox");
             d.isDisplayed = false;
             displayList.Add(d);
@@ -2417,17 +2365,14 @@ namespace Bureau
 
             DisplayData d = new DisplayData();
             //show timer
-            d = new DisplayData();
             d = addDisplayStaticObject("TimerLine", new Vector2(253 + 220, 150), 0.72f, 1f, 1, "pScanXbox");
             d.isDisplayed = true;
             displayList.Add(d);
 
-            d = new DisplayData();
             d = addDisplayStaticObject("TimerTextPlate", new Vector2(253 + 220, 150), 0.71f, 1f, 1, "pScanXbox");
             d.isDisplayed = true;
             displayList.Add(d);
 
-            scanGauge = new DisplayData();
             scanGauge = addDisplayStaticObject("scanGuage", new Vector2(640, 360), 0.651f, 1.17f, 1, "pScanXbox");
             scanGauge.origin = new Vector2(64, 64);
             scanGauge.rotation = rotationMin;
@@ -2841,8 +2786,7 @@ namespace Bureau
                             processText.updateText("Estimating time....");
                             transitionType = transitionTypeEnum.scanProcessing;
                             //addCpuIconDraw
-                            DisplayData d = new DisplayData();
-                            d = addDisplayStaticObject("FasterCPU", new Vector2(550, 550), 0.68f, 1, 1, "pScanXbox");
+                            DisplayData d = addDisplayStaticObject("FasterCPU", new Vector2(550, 550), 0.68f, 1, 1, "pScanXbox");
                             d.isDisplayed = true;
                             displayList.Add(d);
                         }

@@ -135,7 +135,6 @@ namespace Bureau
             // keeps a reference to it in startMenu.
             if (phase == 0)
             {
-                tData = new DisplayData();
                 tData = addDisplayStaticObject("PressStart", new Vector2(523, 347), 0.801f, 1.0f, 1, "xboxUI");                
                 tData.myColor = new Color(0, 0, 0, 0);
                 displayList.Add(tData);
@@ -145,13 +144,10 @@ namespace Bureau
             // other entries.
             if (phase == 10)
             {
-                tData = new DisplayData();
                 tData = addDisplayStaticObject("EraseText", new Vector2(489, 344), 0.801f, 1.0f, 1, "xboxUI");                
                 displayList.Add(tData);
-                tData = new DisplayData();
                 tData = addDisplayStaticObject("EraseTextNoButton", new Vector2(393, 469), 0.801f, 1.0f, 1, "xboxUI");
                 displayList.Add(tData);
-                tData = new DisplayData();
                 tData = addDisplayStaticObject("EraseTextYesButton", new Vector2(768, 469), 0.801f, 1.0f, 1, "xboxUI");
                 displayList.Add(tData);
             }
@@ -169,7 +165,6 @@ namespace Bureau
                     selectPosition = 2;
                     // Every menu item starts transparent, and fadeInAllComplete brings them in
                     // together.
-                    purchase = new DisplayData();
                     purchase = addDisplayStaticObject("Purchase", new Vector2(262, 202), 0.801f, 1.0f, 1, "xboxUI");
                     purchase.myColor = new Color(0, 0, 0, 0);
                     // objectId numbers the rows, but the selection logic uses selectPosition and
@@ -177,33 +172,28 @@ namespace Bureau
                     purchase.objectId = 1;
                     displayList.Add(purchase);
 
-                    purchaseSelect = new DisplayData();
                     purchaseSelect = addDisplayStaticObject("PurchaseSelected", new Vector2(259, 200), 0.801f, 1.0f, 1, "xboxUI");
                     purchaseSelect.myColor = new Color(0, 0, 0, 0);
                     purchaseSelect.objectId = 1;
                     purchaseSelect.isDisplayed = false;
                     displayList.Add(purchaseSelect);
 
-                    newGame = new DisplayData();
                     newGame = addDisplayStaticObject("NewGame", new Vector2(262, 261), 0.801f, 1.0f, 1, "xboxUI");
                     newGame.myColor = new Color(0, 0, 0, 0);
                     newGame.isDisplayed = false;
                     newGame.objectId = 1;
                     displayList.Add(newGame);
 
-                    newGameSelect = new DisplayData();
                     newGameSelect = addDisplayStaticObject("NewGameSelected", new Vector2(259, 259), 0.801f, 1.0f, 1, "xboxUI");
                     newGameSelect.myColor = new Color(0, 0, 0, 0);
                     newGameSelect.objectId = 1;
                     displayList.Add(newGameSelect);
 
-                    credits = new DisplayData();
                     credits = addDisplayStaticObject("Credits", new Vector2(263, 302), 0.801f, 1.0f, 1, "xboxUI");
                     credits.myColor = new Color(0, 0, 0, 0);
                     credits.objectId = 2;
                     displayList.Add(credits);
 
-                    creditsSelect = new DisplayData();
                     creditsSelect = addDisplayStaticObject("CreditsSelected", new Vector2(259, 299), 0.801f, 1.0f, 1, "xboxUI");
                     creditsSelect.myColor = new Color(0, 0, 0, 0);
                     creditsSelect.isDisplayed = false;
@@ -213,27 +203,23 @@ namespace Bureau
                 else if (gamePurchaseType == 2)
                 {
                     selectPosition = 2;
-                    purchase = new DisplayData();
                     purchase = addDisplayStaticObject("Purchase", new Vector2(262, 192), 0.801f, 1.0f, 1, "xboxUI");
                     purchase.myColor = new Color(0, 0, 0, 0);
                     purchase.objectId = 1;
                     displayList.Add(purchase);
 
-                    purchaseSelect = new DisplayData();
                     purchaseSelect = addDisplayStaticObject("PurchaseSelected", new Vector2(259, 190), 0.801f, 1.0f, 1, "xboxUI");
                     purchaseSelect.myColor = new Color(0, 0, 0, 0);
                     purchaseSelect.objectId = 1;
                     purchaseSelect.isDisplayed = false;
                     displayList.Add(purchaseSelect);
 
-                    resume = new DisplayData();
                     resume = addDisplayStaticObject("Resume", new Vector2(263, 261), 0.801f, 1.0f, 1, "xboxUI");
                     resume.myColor = new Color(0, 0, 0, 0);
                     resume.isDisplayed = false;
                     resume.objectId = 1;
                     displayList.Add(resume);
 
-                    resumeSelect = new DisplayData();
                     resumeSelect = addDisplayStaticObject("ResumeSelected", new Vector2(259, 259), 0.801f, 1.0f, 1, "xboxUI");
                     resumeSelect.myColor = new Color(0, 0, 0, 0);
                     resumeSelect.objectId = 1;
@@ -243,13 +229,11 @@ namespace Bureau
                     // 310.
                     int offset = 90;
 
-                    newGame = new DisplayData();
                     newGame = addDisplayStaticObject("NewGame", new Vector2(262, (220 + offset)), 0.801f, 1.0f, 1, "xboxUI");
                     newGame.myColor = new Color(0, 0, 0, 0);
                     newGame.objectId = 2;
                     displayList.Add(newGame);
 
-                    newGameSelect = new DisplayData();
                     newGameSelect = addDisplayStaticObject("NewGameSelected", new Vector2(259, (218 + offset)), 0.801f, 1.0f, 1, "xboxUI");
                     newGameSelect.myColor = new Color(0, 0, 0, 0);
                     newGameSelect.isDisplayed = false;
@@ -259,13 +243,11 @@ namespace Bureau
                     // This offset moves Credits down to y = 302 + 50 = 352 to make room for the
                     // extra row.
                     offset = 50;
-                    credits = new DisplayData();
                     credits = addDisplayStaticObject("Credits", new Vector2(263, (302 + offset)), 0.801f, 1.0f, 1, "xboxUI");
                     credits.myColor = new Color(0, 0, 0, 0);
                     credits.objectId = 3;
                     displayList.Add(credits);
 
-                    creditsSelect = new DisplayData();
                     creditsSelect = addDisplayStaticObject("CreditsSelected", new Vector2(259, (299 + offset)), 0.801f, 1.0f, 1, "xboxUI");
                     creditsSelect.myColor = new Color(0, 0, 0, 0);
                     creditsSelect.isDisplayed = false;
@@ -274,26 +256,22 @@ namespace Bureau
                 }
                 else if (gamePurchaseType == 3)
                 {
-                    newGame = new DisplayData();
                     newGame = addDisplayStaticObject("NewGame", new Vector2(262, 261), 0.801f, 1.0f, 1, "xboxUI");
                     newGame.myColor = new Color(0, 0, 0, 0);
                     newGame.isDisplayed = false;
                     newGame.objectId = 1;
                     displayList.Add(newGame);
 
-                    newGameSelect = new DisplayData();
                     newGameSelect = addDisplayStaticObject("NewGameSelected", new Vector2(259, 259), 0.801f, 1.0f, 1, "xboxUI");
                     newGameSelect.myColor = new Color(0, 0, 0, 0);
                     newGameSelect.objectId = 1;
                     displayList.Add(newGameSelect);
 
-                    credits = new DisplayData();
                     credits = addDisplayStaticObject("Credits", new Vector2(263, 302), 0.801f, 1.0f, 1, "xboxUI");
                     credits.myColor = new Color(0, 0, 0, 0);
                     credits.objectId = 2;
                     displayList.Add(credits);
 
-                    creditsSelect = new DisplayData();
                     creditsSelect = addDisplayStaticObject("CreditsSelected", new Vector2(259, 299), 0.801f, 1.0f, 1, "xboxUI");
                     creditsSelect.myColor = new Color(0, 0, 0, 0);
                     creditsSelect.isDisplayed = false;
@@ -302,14 +280,12 @@ namespace Bureau
                 }
                 else if (gamePurchaseType == 4)
                 {
-                    resume = new DisplayData();
                     resume = addDisplayStaticObject("Resume", new Vector2(263, 261), 0.801f, 1.0f, 1, "xboxUI");
                     resume.myColor = new Color(0, 0, 0, 0);
                     resume.isDisplayed = false;
                     resume.objectId = 1;
                     displayList.Add(resume);
 
-                    resumeSelect = new DisplayData();
                     resumeSelect = addDisplayStaticObject("ResumeSelected", new Vector2(259, 259), 0.801f, 1.0f, 1, "xboxUI");
                     resumeSelect.myColor = new Color(0, 0, 0, 0);
                     resumeSelect.objectId = 1;
@@ -317,13 +293,11 @@ namespace Bureau
 
                     int offset = 90;
 
-                    newGame = new DisplayData();
                     newGame = addDisplayStaticObject("NewGame", new Vector2(262, (220 + offset)), 0.801f, 1.0f, 1, "xboxUI");
                     newGame.myColor = new Color(0, 0, 0, 0);
                     newGame.objectId = 2;
                     displayList.Add(newGame);
 
-                    newGameSelect = new DisplayData();
                     newGameSelect = addDisplayStaticObject("NewGameSelected", new Vector2(259, (218 + offset)), 0.801f, 1.0f, 1, "xboxUI");
                     newGameSelect.myColor = new Color(0, 0, 0, 0);
                     newGameSelect.isDisplayed = false;
@@ -331,13 +305,11 @@ namespace Bureau
                     displayList.Add(newGameSelect);
 
                     offset = 50;
-                    credits = new DisplayData();
                     credits = addDisplayStaticObject("Credits", new Vector2(263, (302 + offset)), 0.801f, 1.0f, 1, "xboxUI");
                     credits.myColor = new Color(0, 0, 0, 0);
                     credits.objectId = 3;
                     displayList.Add(credits);
 
-                    creditsSelect = new DisplayData();
                     creditsSelect = addDisplayStaticObject("CreditsSelected", new Vector2(259, (299 + offset)), 0.801f, 1.0f, 1, "xboxUI");
                     creditsSelect.myColor = new Color(0, 0, 0, 0);
                     creditsSelect.isDisplayed = false;
@@ -345,12 +317,10 @@ namespace Bureau
                     displayList.Add(creditsSelect);
                 }   
 
-                tData = new DisplayData();
                 tData = addDisplayStaticObject("SupportAddress", new Vector2(470, 621), 0.801f, 1.0f, 1, "xboxUI");
                 tData.myColor = new Color(0, 0, 0, 0);
                 displayList.Add(tData);
 
-                tData = new DisplayData();
                 tData = addDisplayStaticObject("MainMenuSelectButton", new Vector2(922, 597), 0.801f, 1.0f, 1, "xboxUI");
                 tData.myColor = new Color(0, 0, 0, 0);
                 displayList.Add(tData);

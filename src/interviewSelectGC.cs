@@ -240,15 +240,13 @@ namespace Bureau
 			displayList.Clear();
 			displayText.Clear();
 
-			DisplayData tempData = new DisplayData();
-			tempData = addDisplayStaticObject("InterviewSelectionBG", Vector2.Zero, .64f, 2.00f, 1, "xboxUI");
+			DisplayData tempData = addDisplayStaticObject("InterviewSelectionBG", Vector2.Zero, .64f, 2.00f, 1, "xboxUI");
 			displayList.Add(tempData);
 
 			DisplayText tempText;
 
 			if (currentPerson == "Moore")
 			{
-				tempData = new DisplayData();
 				tempData = addDisplayStaticObject("MooreMotorcycle", Vector2.Zero, .65f, 2.00f, 1, "xboxUI");
 				displayList.Add(tempData);
 
@@ -259,7 +257,6 @@ namespace Bureau
 			}
 			else //Holly
 			{
-				tempData = new DisplayData();
 				tempData = addDisplayStaticObject("HollyHouse", Vector2.Zero, .65f, 2.00f, 1, "xboxUI");
 				displayList.Add(tempData);
 
@@ -269,12 +266,10 @@ namespace Bureau
 				displayText.Add(tempText);
 			}
 
-			tempData = new DisplayData();
 			tempData = addDisplayStaticObject("InterviewSelectSelect", new Vector2(332, 586), .66f, 1.0f, 1, "xboxUI");
 			displayList.Add(tempData);
 			selectButton = tempData;
 
-			tempData = new DisplayData();
 			tempData = addDisplayStaticObject("InterviewSelectBack", new Vector2(857, 586), .66f, 1f, 1, "xboxUI");
 			displayList.Add(tempData);
 			backButton = tempData;
@@ -362,7 +357,6 @@ namespace Bureau
 					tempData = addDisplayStaticObject("BoxCheck", new Vector2(170, yText + 5), .66f, 1f, tempI.id, "xboxUI");
 					displayList.Add(tempData);
 
-					tempData = new DisplayData();
 					tempData = addDisplayStaticObject("InterviewSelectBar", new Vector2(230, yText - 5), .651f, 1f, tempI.id, "xboxUI");
 					tempData.myColor = new Color(20, 20, 20, 20);
 					tempData.examId = i;
@@ -374,7 +368,6 @@ namespace Bureau
 					tempData = addDisplayStaticObject("BoxComplete", new Vector2(170, yText + 5), .66f, 1f, tempI.id, "xboxUI");
 					displayList.Add(tempData);
 
-					tempData = new DisplayData();
 					tempData = addDisplayStaticObject("InterviewSelectBar", new Vector2(230, yText - 5), .651f, 1f, tempI.id, "xboxUI");
 					tempData.examId = i;
 					tempData.myColor = new Color(40, 40, 40, 40);
@@ -390,7 +383,6 @@ namespace Bureau
 						tempData = addDisplayStaticObject("BoxCheck", new Vector2(170, yText + 5), .66f, 1f, tempI.id, "xboxUI");
 						displayList.Add(tempData);
 
-						tempData = new DisplayData();
 						tempData = addDisplayStaticObject("InterviewSelectBar", new Vector2(230, yText - 5), .651f, 1f, tempI.id, "xboxUI");
 						tempData.myColor = new Color(30, 10, 10, 10);
 						tempData.examId = i;
@@ -402,7 +394,6 @@ namespace Bureau
 							tempData = addDisplayStaticObject("BoxRed", new Vector2(170, yText + 5), .66f, 1f, tempI.id, "xboxUI");
 							displayList.Add(tempData);
 
-							tempData = new DisplayData();
 							tempData = addDisplayStaticObject("InterviewSelectBar", new Vector2(230, yText - 5), .651f, 1f, tempI.id, "xboxUI");
 							tempData.myColor = new Color(30, 10, 10, 10);
 							tempData.examId = i;
@@ -426,7 +417,6 @@ namespace Bureau
 
 							displayList.Add(tempData);
 
-							tempData = new DisplayData();
 							tempData = addDisplayStaticObject("InterviewSelectBar", new Vector2(230, yText - 5), .651f, 1f, tempI.id, "xboxUI");
 							tempData.myColor = new Color(20, 20, 20, 20);
 							tempData.examId = i;
@@ -456,20 +446,17 @@ namespace Bureau
 
 			isActive = true;
 
-			tempData = new DisplayData();
 			// Added after the rows, but its depth .64 keeps it behind them under FrontToBack
 			// sorting.
 			tempData = addDisplayStaticObject("InterviewSelectionBG", Vector2.Zero, .64f, 2.00f, 1, "xboxUI");
 			displayList.Add(tempData);
 
-			tempData = new DisplayData();
 			tempData = addDisplayStaticObject("InterviewSelectSelect", new Vector2(332, 586), .66f, 1.0f, 1, "xboxUI");
 			displayList.Add(tempData);
 			if (currentSelected == -1)
 				tempData.isDisplayed = false;
 			selectButton = tempData;
 
-			tempData = new DisplayData();
 			tempData = addDisplayStaticObject("InterviewSelectBack", new Vector2(857, 586), .66f, 1f, 1, "xboxUI");
 			displayList.Add(tempData);
 			backButton = tempData;
